@@ -1,0 +1,14 @@
+using SmartBuddyLibrary;
+using Xunit;
+
+namespace SmartBuddyLibrary.Tests
+{
+    public class GroupsTests
+    {
+        [Fact]
+        public void Placeholder()
+        {
+            Assert.NotNull(new SmartBuddySettings());
+        }
+    }
+}
