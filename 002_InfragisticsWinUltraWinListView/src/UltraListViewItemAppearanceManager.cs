@@ -468,7 +468,7 @@ namespace Infragistics.Win.UltraWinListView
                         this.listView.Appearance.MergeData(ref appData, ref controlProps);
                         // Clears only the bits merge actually filled, since MergeData was given a
                         // restricted copy of the flags.
-                        requestedProps = requestedProps & (~controlProps);
+                        requestedProps = (requestedProps & ~controlProperties) | controlProps;
                         break;
                     }
                     break;
@@ -992,7 +992,7 @@ namespace Infragistics.Win.UltraWinListView
             UltraListViewItem firstVisibleItem = listView.Metrics.GetFirstVisibleGroupOrItem(scrollCoordinate, out startPointOffset) as UltraListViewItem;
                 if (firstVisibleItem != null)
                 {
-                    startPoint.X += direction == ItemAlignment.TopToBottom ? startPointOffset : 0;
+                    startPoint.X += direction == ItemAlignment.TopToBottom ? 0 : startPointOffset;
                     startPoint.Y += direction == ItemAlignment.TopToBottom ? startPointOffset : 0;
                     startItemVisibleIndex = firstVisibleItem.VisibleIndex;
                 }
