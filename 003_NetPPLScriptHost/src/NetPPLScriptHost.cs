@@ -136,7 +136,7 @@ namespace NetPPLScriptHost
                             break;
                         }
                     }
-                    if (i > 0)
+                    if (i >= 0)
                     {
                         money = money.Substring(0, i + 1);
                     }

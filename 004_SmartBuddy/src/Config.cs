@@ -340,7 +340,7 @@ namespace SmartBuddy
 		
 		public AlertSettings GetOnlineAlertSettings(string playerType)
 		{
-			foreach (AlertSettings algs in extendedAlertsSettings)
+			foreach (AlertSettings algs in ExtendedAlertsSettings)
 			{
 				if (algs.PlayerType == playerType)
 				{
@@ -516,8 +516,7 @@ namespace SmartBuddy
 					
 					databasesSettings = list.ToArray();
 				}
-				
-				if (databasesSettings == null)
+				else
 				{
 					databasesSettings = value;
 				}

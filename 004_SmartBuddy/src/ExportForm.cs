@@ -391,7 +391,7 @@ namespace SmartBuddy
                                     {
                                     // The icon is exported by its configured name. An icon that
                                     // cannot be found leaves the column empty.
-                                    PlayerIcon icon = smartBuddyConfig.FindIcon(player.Icon);
+                                    PlayerIcon icon = smartBuddyConfig.FindIcon((System.Drawing.Bitmap) player.Icon);
                                     if ((icon != null) && !string.IsNullOrEmpty(icon.Name))
                                         writer.Write(icon.Name);
                                     }

@@ -1628,7 +1628,7 @@ namespace SmartBuddy
                 if (filtersSettings.SitAndGo || filtersSettings.Tournaments)
                 {
                     if ((!filtersSettings.Tournaments &&
-                            tournament.TournamentGroup == TournamentGroup.Tournaments) ||
+                            tournament.TournamentGroup == TournamentGroup.Scheduled) ||
                         (!filtersSettings.SitAndGo &&
                             tournament.TournamentGroup == TournamentGroup.SitAndGo)
                         )
@@ -1638,19 +1638,19 @@ namespace SmartBuddy
                         (!filtersSettings.Holdem && tournament.PokerType == PokerType.Holdem) ||
                         (!filtersSettings.Omaha && tournament.PokerType == PokerType.Omaha) ||
                         (!filtersSettings.OmahaHiLo && tournament.PokerType == PokerType.OmahaHiLo) ||
-                        (!filtersSettings.Stud && tournament.PokerType == PokerType.Stud) ||
-                        (!filtersSettings.StudHiLo && tournament.PokerType == PokerType.StudHiLo) ||
+                        (!filtersSettings.Stud && tournament.PokerType == PokerType.SevenCardStud) ||
+                        (!filtersSettings.StudHiLo && tournament.PokerType == PokerType.SevenCardStudHiLo) ||
                         (!filtersSettings.Razz && tournament.PokerType == PokerType.Razz) ||
                         (!filtersSettings.FiveCardDraw && tournament.PokerType == PokerType.FiveCardDraw) ||
-                        (!filtersSettings.TripleDraw && tournament.PokerType == PokerType.TripleDraw) ||
+                        (!filtersSettings.TripleDraw && tournament.PokerType == PokerType.TwoSevenTripleDraw) ||
                         (!filtersSettings.OtherGames && tournament.PokerType != PokerType.Holdem &&
                             tournament.PokerType != PokerType.Omaha && 
                             tournament.PokerType != PokerType.OmahaHiLo &&
-                            tournament.PokerType != PokerType.Stud &&
-                            tournament.PokerType != PokerType.StudHiLo &&
+                            tournament.PokerType != PokerType.SevenCardStud &&
+                            tournament.PokerType != PokerType.SevenCardStudHiLo &&
                             tournament.PokerType != PokerType.Razz &&
                             tournament.PokerType != PokerType.FiveCardDraw &&
-                            tournament.PokerType != PokerType.TripleDraw)
+                            tournament.PokerType != PokerType.TwoSevenTripleDraw)
                         )
                         return false;
                     if (
@@ -1661,7 +1661,7 @@ namespace SmartBuddy
                         return false;
                     // Payment filters apply to scheduled tournaments only, and table-count filters
                     // to sit-and-gos only.
-                    if (tournament.TournamentGroup == TournamentGroup.Tournaments)
+                    if (tournament.TournamentGroup == TournamentGroup.Scheduled)
                     {
                         if ((!filtersSettings.RealMoney && 
                                 tournament.PaymentType == PaymentType.RealMoney) ||
@@ -1675,7 +1675,7 @@ namespace SmartBuddy
                     if (tournament.TournamentGroup == TournamentGroup.SitAndGo)
                     {
                         if ((!filtersSettings.OneTable &&
-                                tournament.TournamentType == TournamentType.OneTable) ||
+                                tournament.TournamentType == TournamentType.SingleTable) ||
                             (!filtersSettings.MultiTable && 
                                 tournament.TournamentType == TournamentType.MultiTable) ||
                             (!filtersSettings.HeadsUp &&
@@ -1686,7 +1686,7 @@ namespace SmartBuddy
                     // Both groups use the same inclusive minimum and maximum.
                     if (!filtersSettings.TournamentPlayersIgnore)
                     {
-                        if (tournament.TournamentGroup == TournamentGroup.Tournaments)
+                        if (tournament.TournamentGroup == TournamentGroup.Scheduled)
                         {
                             if (tournament.PlayersCount < filtersSettings.TournamentPlayersMin ||
                                 tournament.PlayersCount > filtersSettings.TournamentPlayersMax)
@@ -1737,19 +1737,19 @@ namespace SmartBuddy
                         (!filtersSettings.Holdem && table.PokerType == PokerType.Holdem) ||
                         (!filtersSettings.Omaha && table.PokerType == PokerType.Omaha) ||
                         (!filtersSettings.OmahaHiLo && table.PokerType == PokerType.OmahaHiLo) ||
-                        (!filtersSettings.Stud && table.PokerType == PokerType.Stud) ||
-                        (!filtersSettings.StudHiLo && table.PokerType == PokerType.StudHiLo) ||
+                        (!filtersSettings.Stud && table.PokerType == PokerType.SevenCardStud) ||
+                        (!filtersSettings.StudHiLo && table.PokerType == PokerType.SevenCardStudHiLo) ||
                         (!filtersSettings.Razz && table.PokerType == PokerType.Razz) ||
                         (!filtersSettings.FiveCardDraw && table.PokerType == PokerType.FiveCardDraw) ||
-                        (!filtersSettings.TripleDraw && table.PokerType == PokerType.TripleDraw) ||
+                        (!filtersSettings.TripleDraw && table.PokerType == PokerType.TwoSevenTripleDraw) ||
                         (!filtersSettings.OtherGames && table.PokerType != PokerType.Holdem &&
                             table.PokerType != PokerType.Omaha &&
                             table.PokerType != PokerType.OmahaHiLo &&
-                            table.PokerType != PokerType.Stud &&
-                            table.PokerType != PokerType.StudHiLo &&
+                            table.PokerType != PokerType.SevenCardStud &&
+                            table.PokerType != PokerType.SevenCardStudHiLo &&
                             table.PokerType != PokerType.Razz &&
                             table.PokerType != PokerType.FiveCardDraw &&
-                            table.PokerType != PokerType.TripleDraw)
+                            table.PokerType != PokerType.TwoSevenTripleDraw)
                         )
                         return false;
                     if (
@@ -2388,7 +2388,7 @@ namespace SmartBuddy
         /// Needs the client's script in OpenTableScripts beside the executable, and the script host
         /// in the folder above it. If either is missing, nothing happens.
         /// </summary>
-        private void OpenTable(PokerClient pokerClient, Table table)
+        private void OpenTable(SmartBuddyLibrary.PokerClient pokerClient, Table table)
         {
             if (pokerClient.OpenTableScript != null && pokerClient.OpenTableScript != string.Empty)
             {

@@ -60,7 +60,9 @@ namespace SmartBuddy
                 cp.X = -1000;
                 cp.Y = -1000;
 
-                cp.Caption = null;
+                // Empty rather than null: Mono's X11 backend cannot create a window with a null
+                // caption.
+                cp.Caption = string.Empty;
 
                 // These styles replace the base styles instead of adding to them. WS_EX_TOOLWINDOW
                 // keeps the popup out of the taskbar.

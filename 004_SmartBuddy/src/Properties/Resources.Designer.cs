@@ -50,6 +50,69 @@ namespace SmartBuddy.Properties {
             }
         }
         
+        /// <summary>
+        ///   Looks up a localized string similar to Delete Group.
+        /// </summary>
+        internal static string caption_delete_group {
+            get {
+                return ResourceManager.GetString("caption_delete_group", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete Player.
+        /// </summary>
+        internal static string caption_delete_player {
+            get {
+                return ResourceManager.GetString("caption_delete_player", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error.
+        /// </summary>
+        internal static string caption_error {
+            get {
+                return ResourceManager.GetString("caption_error", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Login Status.
+        /// </summary>
+        internal static string caption_login_status {
+            get {
+                return ResourceManager.GetString("caption_login_status", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Move Player.
+        /// </summary>
+        internal static string caption_move_player {
+            get {
+                return ResourceManager.GetString("caption_move_player", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Open Table.
+        /// </summary>
+        internal static string caption_opentable {
+            get {
+                return ResourceManager.GetString("caption_opentable", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Smart Buddy.
+        /// </summary>
+        internal static string caption_smart_buddy {
+            get {
+                return ResourceManager.GetString("caption_smart_buddy", resourceCulture);
+            }
+        }
+        
         internal static System.Drawing.Bitmap CollapsedNode {
             get {
                 object obj = ResourceManager.GetObject("CollapsedNode", resourceCulture);
@@ -64,10 +127,352 @@ namespace SmartBuddy.Properties {
             }
         }
         
+        /// <summary>
+        ///   Looks up a localized string similar to {0} ({1}) has joined table {2}.
+        /// </summary>
+        internal static string format_alert_joined_table {
+            get {
+                return ResourceManager.GetString("format_alert_joined_table", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} ({1}) has gone offline.
+        /// </summary>
+        internal static string format_alert_offline {
+            get {
+                return ResourceManager.GetString("format_alert_offline", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} ({1}) is online.
+        /// </summary>
+        internal static string format_alert_online {
+            get {
+                return ResourceManager.GetString("format_alert_online", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} ({1}/{2}).
+        /// </summary>
+        internal static string format_groupnodetext {
+            get {
+                return ResourceManager.GetString("format_groupnodetext", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} ({1}).
+        /// </summary>
+        internal static string format_playernodetext {
+            get {
+                return ResourceManager.GetString("format_playernodetext", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} - {1} ({2}).
+        /// </summary>
+        internal static string format_playernodetextwithname {
+            get {
+                return ResourceManager.GetString("format_playernodetextwithname", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0}  {1}/{2} {3} {4}  Players: {5}  Avg Pot: {6}  Plrs/Flop: {7}  H/hr: {8}.
+        /// </summary>
+        internal static string format_tablenodetext {
+            get {
+                return ResourceManager.GetString("format_tablenodetext", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} {1} #{2}{3}  {4} {5}  Buy-in: {6}  Players: {7}  Prize Pool: {8}.
+        /// </summary>
+        internal static string format_tournamentnodetext {
+            get {
+                return ResourceManager.GetString("format_tournamentnodetext", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Version {0}.
+        /// </summary>
+        internal static string format_version {
+            get {
+                return ResourceManager.GetString("format_version", resourceCulture);
+            }
+        }
+        
         internal static System.Drawing.Bitmap GreyedNotes {
             get {
                 object obj = ResourceManager.GetObject("GreyedNotes", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Stars List.
+        /// </summary>
+        internal static string group_name_stars_list {
+            get {
+                return ResourceManager.GetString("group_name_stars_list", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Watch List.
+        /// </summary>
+        internal static string group_name_watch_list {
+            get {
+                return ResourceManager.GetString("group_name_watch_list", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete the empty group &quot;{0}&quot;?.
+        /// </summary>
+        internal static string message_delete_empty_group {
+            get {
+                return ResourceManager.GetString("message_delete_empty_group", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete the group &quot;{0}&quot; and all its players?.
+        /// </summary>
+        internal static string message_delete_group {
+            get {
+                return ResourceManager.GetString("message_delete_group", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete the player &quot;{0}&quot;?.
+        /// </summary>
+        internal static string message_delete_player {
+            get {
+                return ResourceManager.GetString("message_delete_player", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to A group named &quot;{0}&quot; already exists. Enter a different name..
+        /// </summary>
+        internal static string message_enter_different_group_name {
+            get {
+                return ResourceManager.GetString("message_enter_different_group_name", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Enter the field delimiter..
+        /// </summary>
+        internal static string message_enter_field_delimiter {
+            get {
+                return ResourceManager.GetString("message_enter_field_delimiter", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please enter a valid e-mail address..
+        /// </summary>
+        internal static string message_enter_valid_email {
+            get {
+                return ResourceManager.GetString("message_enter_valid_email", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Enter a valid group name..
+        /// </summary>
+        internal static string message_enter_valid_group_name {
+            get {
+                return ResourceManager.GetString("message_enter_valid_group_name", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Enter your password..
+        /// </summary>
+        internal static string message_enter_valid_password {
+            get {
+                return ResourceManager.GetString("message_enter_valid_password", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Enter your user ID..
+        /// </summary>
+        internal static string message_enter_valid_userid {
+            get {
+                return ResourceManager.GetString("message_enter_valid_userid", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Export completed successfully..
+        /// </summary>
+        internal static string message_export_complete_successfully {
+            get {
+                return ResourceManager.GetString("message_export_complete_successfully", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Export failed: {0}.
+        /// </summary>
+        internal static string message_export_error {
+            get {
+                return ResourceManager.GetString("message_export_error", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Import completed successfully..
+        /// </summary>
+        internal static string message_import_complete_successfully {
+            get {
+                return ResourceManager.GetString("message_import_complete_successfully", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Import failed: {0}.
+        /// </summary>
+        internal static string message_import_error {
+            get {
+                return ResourceManager.GetString("message_import_error", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Two fields have the same position. Give each field its own position..
+        /// </summary>
+        internal static string message_invalid_field_index {
+            get {
+                return ResourceManager.GetString("message_invalid_field_index", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The file format does not match the field layout..
+        /// </summary>
+        internal static string message_invalid_file_format {
+            get {
+                return ResourceManager.GetString("message_invalid_file_format", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The file &quot;{0}&quot; is not a picture..
+        /// </summary>
+        internal static string message_invalid_icon_file {
+            get {
+                return ResourceManager.GetString("message_invalid_icon_file", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Your license has expired or is not valid..
+        /// </summary>
+        internal static string message_license_expired {
+            get {
+                return ResourceManager.GetString("message_license_expired", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to You have been logged out because your user ID was used to log in from another computer..
+        /// </summary>
+        internal static string message_log_out_notice {
+            get {
+                return ResourceManager.GetString("message_log_out_notice", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Login failed for user &quot;{0}&quot;..
+        /// </summary>
+        internal static string message_login_failed {
+            get {
+                return ResourceManager.GetString("message_login_failed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Move the player &quot;{0}&quot; from the group &quot;{1}&quot; to the group &quot;{2}&quot;?.
+        /// </summary>
+        internal static string message_move_player {
+            get {
+                return ResourceManager.GetString("message_move_player", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Log in to the poker client first, then try again..
+        /// </summary>
+        internal static string message_pokerclientloginrequired {
+            get {
+                return ResourceManager.GetString("message_pokerclientloginrequired", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Start the poker client first, then try again..
+        /// </summary>
+        internal static string message_runpokerclient {
+            get {
+                return ResourceManager.GetString("message_runpokerclient", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Select a group..
+        /// </summary>
+        internal static string message_select_group {
+            get {
+                return ResourceManager.GetString("message_select_group", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The server could not be reached..
+        /// </summary>
+        internal static string message_server_error {
+            get {
+                return ResourceManager.GetString("message_server_error", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The trial license request failed..
+        /// </summary>
+        internal static string message_trial_license_request_failed {
+            get {
+                return ResourceManager.GetString("message_trial_license_request_failed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The trial license request was sent. Check your e-mail..
+        /// </summary>
+        internal static string message_trial_license_request_succeeded {
+            get {
+                return ResourceManager.GetString("message_trial_license_request_succeeded", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The table &quot;{0}&quot; was not found..
+        /// </summary>
+        internal static string messge_tablenotfound {
+            get {
+                return ResourceManager.GetString("messge_tablenotfound", resourceCulture);
             }
         }
         
@@ -89,6 +494,78 @@ namespace SmartBuddy.Properties {
             get {
                 object obj = ResourceManager.GetObject("SmartBuddyIcon", resourceCulture);
                 return ((System.Drawing.Icon)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} Sound Alert.
+        /// </summary>
+        internal static string soundalert_text {
+            get {
+                return ResourceManager.GetString("soundalert_text", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to $.
+        /// </summary>
+        internal static string symbol_money {
+            get {
+                return ResourceManager.GetString("symbol_money", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to %.
+        /// </summary>
+        internal static string symbol_percentage {
+            get {
+                return ResourceManager.GetString("symbol_percentage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Player joins a table.
+        /// </summary>
+        internal static string text_alert_joined_table {
+            get {
+                return ResourceManager.GetString("text_alert_joined_table", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Player goes offline.
+        /// </summary>
+        internal static string text_alert_offline {
+            get {
+                return ResourceManager.GetString("text_alert_offline", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Player comes online.
+        /// </summary>
+        internal static string text_alert_online {
+            get {
+                return ResourceManager.GetString("text_alert_online", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Loading....
+        /// </summary>
+        internal static string text_loading {
+            get {
+                return ResourceManager.GetString("text_loading", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to n/a.
+        /// </summary>
+        internal static string text_na {
+            get {
+                return ResourceManager.GetString("text_na", resourceCulture);
             }
         }
     }

@@ -1,0 +1,9 @@
+namespace SmartBuddy
+{
+    public enum LoginResult
+    {
+        Ok,
+        Fail,
+        Expired
+    }
+}

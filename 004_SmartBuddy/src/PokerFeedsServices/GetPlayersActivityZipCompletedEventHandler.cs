@@ -1,0 +1,4 @@
+namespace SmartBuddy.PokerFeedsServices
+{
+    public delegate void GetPlayersActivityZipCompletedEventHandler(object sender, GetPlayersActivityZipCompletedEventArgs e);
+}

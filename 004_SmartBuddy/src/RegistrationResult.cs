@@ -1,0 +1,8 @@
+namespace SmartBuddy
+{
+    public enum RegistrationResult
+    {
+        Succeeded,
+        Failed
+    }
+}

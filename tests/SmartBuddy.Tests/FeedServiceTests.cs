@@ -1,0 +1,249 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Infragistics.Win.UltraWinTree;
+using SmartBuddy.Properties;
+using SmartBuddyLibrary;
+using Xunit;
+
+namespace SmartBuddy.Tests
+{
+    /// <summary>
+    /// The feed service jobs, through the main window, against the stand-in feed server that .ci/run
+    /// starts on out/tests/FeedData.xml. Each test writes that file from the server's own data file
+    /// and starts the program afresh as a guest.
+    /// </summary>
+    [Collection("SmartBuddyForm")]
+    public class FeedServiceTests : IDisposable
+    {
+        private static readonly XNamespace Ns = "http://www.pplserver.com/PokerFeedsServices/";
+        private static readonly string DataPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../tests/FeedData.xml");
+        private static readonly string ServerDataPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../FeedServer/FeedData.xml");
+        private XElement data = XElement.Load(ServerDataPath);
+        private SmartBuddyForm form;
+        private System.Windows.Forms.Timer answerTimer = new System.Windows.Forms.Timer();
+
+        public FeedServiceTests()
+        {
+            data.Save(DataPath);
+            string folder = Path.GetDirectoryName(Application.LocalUserAppDataPath);
+            File.Delete(Path.Combine(folder, Config.ConfigFileName));
+            File.Delete(Path.Combine(folder, Config.SmartBuddyConfigFileName));
+            Config.Reload();
+            // As on the thread Application.Run would use, so replies come back to it.
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            form = new SmartBuddyForm();
+            form.Show();
+        }
+
+        public void Dispose()
+        {
+            answerTimer.Dispose();
+            if (Get<bool>("login"))
+                Call("Logout");
+            foreach (Form alert in Application.OpenForms.OfType<AlertForm>().ToArray())
+                alert.Close();
+            ((System.Windows.Forms.Timer)typeof(TableSharkPlayersUpdater).GetField("timer", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(Get<TableSharkPlayersUpdater>("tableSharkPlayersUpdater"))).Stop();
+            form.Dispose();
+            File.Copy(ServerDataPath, DataPath, true);
+        }
+
+        [Fact]
+        public void StartFetchesNetworksAndStarsAsGuestAndShowsStarsGroup()
+        {
+            Assert.Equal(new[] { "PartyPoker", "PokerStars" }, Config.Instance.SmartBuddyConfig.PokerNetworks.Select(n => n.Name));
+            UltraTreeNode stars = GroupNode(Resources.group_name_stars_list);
+            Assert.Equal(new[] { "FlopKing", "RiverQueen" }, stars.Nodes.Cast<UltraTreeNode>().Select(n => ((Player)n.Tag).Name).OrderBy(n => n));
+        }
+
+        [Fact]
+        public void LoginFlagsEmptyFieldsThenLicenceCheckRefuses()
+        {
+            ErrorProvider errorProvider = Get<ErrorProvider>("errorProvider");
+            Get<Button>("loginButton").PerformClick();
+            Assert.Equal(Resources.message_enter_valid_userid, errorProvider.GetError(Get<TextBox>("userIdTextBox")));
+            Assert.Equal(Resources.message_enter_valid_password, errorProvider.GetError(Get<TextBox>("passwordTextBox")));
+            Get<TextBox>("userIdTextBox").Text = "someone";
+            Get<TextBox>("passwordTextBox").Text = "secret";
+            string message = null;
+            Answer(box => message = CloseMessageBox(box));
+            // The renewal page opened after the message can fail: Mono on Linux opens no web pages.
+            Record.Exception(() => Get<Button>("loginButton").PerformClick());
+            Assert.Equal(Resources.message_license_expired, message);
+            Assert.False(Get<bool>("login"));
+        }
+
+        [Fact]
+        public void ActivityShowsTableNodeCountsPlayerAndAlertsOnline()
+        {
+            LogIn();
+            UltraTreeNode player = WaitForPlayerNode("RiverQueen", node => node.Nodes.Count == 1);
+            Assert.Equal("Aludra  0.5/1 Holdem No Limit  Players: 6  Avg Pot: $12.5  Plrs/Flop: %35  H/hr: 80", player.Nodes[0].Text);
+            Assert.Equal("Stars List (2/2)", player.Parent.Text);
+            Assert.NotNull(Get<object>("receiveClient"));
+            Assert.Contains(Application.OpenForms.OfType<AlertForm>(), a => a.Online && a.Player.Name == "RiverQueen");
+        }
+
+        [Fact]
+        public void ActivityFollowsDataFileChangesWithJoinedAndOfflineAlerts()
+        {
+            Config.Instance.AlertsSettings[Config.JoinedAlertIndex].ShowMessage = true;
+            LogIn();
+            WaitForPlayerNode("RiverQueen", node => node.Nodes.Count == 1);
+            XElement seat = Table("Aludra").Element(Ns + "Players").Elements().First(p => (int)p.Element(Ns + "PlayerId") == 201);
+            Table("Bondi").Element(Ns + "Players").Add(new XElement(seat));
+            Save();
+            WaitForPlayerNode("RiverQueen", node => node.Nodes.Count == 2);
+            Assert.Contains(Application.OpenForms.OfType<AlertForm>(), a => a.Table != null && a.Table.Name == "Bondi");
+            foreach (XElement table in data.Element(Ns + "Tables").Elements())
+                table.Element(Ns + "Players").Elements().Where(p => (int)p.Element(Ns + "PlayerId") == 201).Remove();
+            Save();
+            UltraTreeNode player = WaitForPlayerNode("RiverQueen", node => node.Nodes.Count == 0);
+            Assert.Equal("Stars List (1/2)", player.Parent.Text);
+            Assert.Contains(Application.OpenForms.OfType<AlertForm>(), a => a.Table == null && !a.Online && a.Player.Name == "RiverQueen");
+        }
+
+        [Fact]
+        public void ActivityComesThroughSoapWhenSocketIsDown()
+        {
+            Settings.Default["SmartBuddy_SmartBuddyServer"] = "127.0.0.2";
+            try
+            {
+                LogIn();
+                WaitForPlayerNode("RiverQueen", node => node.Nodes.Count == 1);
+            }
+            finally
+            {
+                Settings.Default.Reload();
+            }
+            // Set by the service call's completion only.
+            Assert.True(Get<bool>("attemptConnect"));
+        }
+
+        [Fact]
+        public void UpdateStarsListAddsDataFileStars()
+        {
+            data.Element(Ns + "Stars").Add(new XElement(Ns + "PokerPlayer", new XElement(Ns + "PlayerId", 204),
+                new XElement(Ns + "Name", "NewStar"), new XElement(Ns + "PokerNetworkId", 2), new XElement(Ns + "PokerClientId", 2),
+                new XElement(Ns + "RealName", "Ann New"), new XElement(Ns + "Notes", "")));
+            Save();
+            Set("login", true);
+            Get<ToolStripMenuItem>("updateStarsListToolStripMenuItem").PerformClick();
+            Player star = GroupNode(Resources.group_name_stars_list).Nodes.Cast<UltraTreeNode>().Select(n => (Player)n.Tag).Single(p => p.Name == "NewStar");
+            Assert.True(star.Star);
+        }
+
+        [Fact]
+        public void LogoutSavesSettingsOnServiceForNextLoad()
+        {
+            LogIn();
+            Config.Instance.SmartBuddySettings.AddPlayersGroup("Kept on the service");
+            Get<ToolStripMenuItem>("logoutToolStripMenuItem").PerformClick();
+            Assert.False(Get<bool>("login"));
+            Config.Reload();
+            SmartBuddyRemoteSettings settings = Config.Instance.LoadSettingsFromServer();
+            Assert.Contains(settings.PlayersGroups, g => g.Name == "Kept on the service");
+        }
+
+        [Fact]
+        public void ObtainTrialLicenseSendsRequestAndShowsRefusal()
+        {
+            string message = null;
+            Answer(dialog =>
+                {
+                    ((TextBox)dialog.Controls["emailTextBox"]).Text = "someone@example.com";
+                    ((Button)dialog.Controls["okButton"]).PerformClick();
+                },
+                box => message = CloseMessageBox(box));
+            Get<Button>("getTrialLicenseButton").PerformClick();
+            Assert.Equal(Resources.message_trial_license_request_failed, message);
+        }
+
+        /// <summary>
+        /// The state a successful login leaves (the stand-in server refuses every login), then the
+        /// connection it opens.
+        /// </summary>
+        private void LogIn()
+        {
+            Set("login", true);
+            Get<ToolStripMenuItem>("logoutToolStripMenuItem").Enabled = true;
+            Call("ConnectToSmartBuddyServer");
+        }
+
+        private XElement Table(string name)
+        {
+            return data.Element(Ns + "Tables").Elements().Single(t => (string)t.Element(Ns + "Name") == name);
+        }
+
+        private void Save()
+        {
+            data.Save(DataPath);
+        }
+
+        private UltraTreeNode GroupNode(string name)
+        {
+            return Get<UltraTree>("playersTree").Nodes.Cast<UltraTreeNode>().Single(n => ((PlayersGroup)n.Tag).Name == name);
+        }
+
+        /// <summary>
+        /// Lets the window handle replies until the player's node passes the check.
+        /// </summary>
+        private UltraTreeNode WaitForPlayerNode(string name, Func<UltraTreeNode, bool> check)
+        {
+            Func<UltraTreeNode> find = () => Get<UltraTree>("playersTree").Nodes.Cast<UltraTreeNode>()
+                .SelectMany(g => g.Nodes.Cast<UltraTreeNode>()).Single(n => ((Player)n.Tag).Name == name);
+            for (DateTime end = DateTime.Now.AddSeconds(15); !check(find()) && DateTime.Now < end; Thread.Sleep(20))
+                Application.DoEvents();
+            Assert.True(check(find()));
+            return find();
+        }
+
+        /// <summary>
+        /// Hands the modal dialogs the program opens next, in order, to the answers; they run in
+        /// the dialog's own message loop.
+        /// </summary>
+        private void Answer(params Action<Form>[] answers)
+        {
+            int next = 0;
+            Form last = null;
+            answerTimer.Interval = 50;
+            answerTimer.Tick += delegate
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                if (dialog != null && dialog != last && next < answers.Length)
+                {
+                    last = dialog;
+                    answers[next++](dialog);
+                }
+            };
+            answerTimer.Start();
+        }
+
+        private static string CloseMessageBox(Form box)
+        {
+            string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+            box.DialogResult = DialogResult.OK;
+            return text;
+        }
+
+        private T Get<T>(string field)
+        {
+            return (T)typeof(SmartBuddyForm).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        private void Set(string field, object value)
+        {
+            typeof(SmartBuddyForm).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, value);
+        }
+
+        private void Call(string method)
+        {
+            typeof(SmartBuddyForm).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+        }
+    }
+}

@@ -1,0 +1,276 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using Infragistics.Win.UltraWinTree;
+using SmartBuddyLibrary;
+using Xunit;
+
+namespace SmartBuddy.Tests
+{
+    /// <summary>
+    /// The main window in its logged-in state: Preferences, the companion program's players file,
+    /// the About box, the Settings menu switches, the player tooltip and the online alert.
+    /// </summary>
+    [Collection("SmartBuddyForm")]
+    public class PreferencesAndAlertsTests : IDisposable
+    {
+        private SmartBuddyForm form;
+        private PokerClient site;
+
+        /// <summary>
+        /// Starts from no saved settings. The feed service would supply the poker networks; the
+        /// test gives the shipped SmartBuddyConfig.xml one network with one site instead, and
+        /// skips the stars download.
+        /// </summary>
+        public PreferencesAndAlertsTests()
+        {
+            string dataFolder = Path.GetDirectoryName(Application.LocalUserAppDataPath);
+            File.Delete(Path.Combine(dataFolder, Config.ConfigFileName));
+            File.Delete(Path.Combine(dataFolder, Config.SmartBuddyConfigFileName));
+            Config.Reload();
+            Config.Instance.UpdateStars = false;
+            SmartBuddyConfig smartBuddyConfig;
+            using (FileStream fs = File.OpenRead(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath),
+                Config.SmartBuddyConfigFileName)))
+                smartBuddyConfig = (SmartBuddyConfig)new XmlSerializer(typeof(SmartBuddyConfig)).Deserialize(fs);
+            PokerNetwork network = new PokerNetwork();
+            network.PokerNetworkId = 1;
+            site = new PokerClient();
+            site.PokerClientId = 2;
+            site.Name = "Site";
+            network.PokerClients = new PokerClient[] { site };
+            smartBuddyConfig.PokerNetworks = new PokerNetwork[] { network };
+            Config.Instance.SmartBuddyConfig = smartBuddyConfig;
+        }
+
+        public void Dispose()
+        {
+            if (form != null)
+                form.Dispose();
+        }
+
+        private static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        }
+
+        private Player AddPlayer(string name)
+        {
+            SmartBuddySettings settings = Config.Instance.SmartBuddySettings;
+            return settings.AddPlayer(name, settings.PlayersGroups[0], site);
+        }
+
+        private static void SitAt(Player player, PokerType pokerType)
+        {
+            Table table = new Table();
+            table.PokerType = pokerType;
+            player.RingGameTables = new Table[] { table };
+        }
+
+        /// <summary>
+        /// zed plays hold'em, bob and amy omaha; filters are on, so the Preferences filter decides.
+        /// </summary>
+        private void AddThreeSeatedPlayers()
+        {
+            SitAt(AddPlayer("zed"), PokerType.Holdem);
+            SitAt(AddPlayer("bob"), PokerType.Omaha);
+            SitAt(AddPlayer("amy"), PokerType.Omaha);
+            Config.Instance.ApplyFilters = true;
+        }
+
+        /// <summary>
+        /// Shows the main window and puts it in the state a successful login leaves it in, since
+        /// the login itself always refuses.
+        /// </summary>
+        private UltraTree ShowLoggedIn()
+        {
+            form = new SmartBuddyForm();
+            form.Show();
+            typeof(SmartBuddyForm).GetField("login", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, true);
+            Field<Panel>(form, "loginPanel").Visible = false;
+            Field<ToolStripMenuItem>(form, "settingsToolStripMenuItem").Visible = true;
+            Field<ToolStripMenuItem>(form, "playersToolStripMenuItem").Visible = true;
+            UltraTree tree = Field<UltraTree>(form, "playersTree");
+            tree.Visible = true;
+            return tree;
+        }
+
+        private void Click(string menuItem)
+        {
+            Field<ToolStripMenuItem>(form, menuItem).PerformClick();
+        }
+
+        /// <summary>
+        /// Runs act on the dialog of type T once it is open, from inside its modal loop.
+        /// </summary>
+        private static void WhenOpen<T>(Action<T> act) where T : Form
+        {
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                foreach (Form open in Application.OpenForms)
+                    if (open is T)
+                    {
+                        timer.Dispose();
+                        act((T)open);
+                        return;
+                    }
+            };
+            timer.Start();
+        }
+
+        private static string Texts(UltraTreeNode groupNode)
+        {
+            List<string> texts = new List<string>();
+            foreach (UltraTreeNode node in groupNode.Nodes)
+                if (node.Visible)
+                    texts.Add(node.Text);
+            return string.Join(", ", texts);
+        }
+
+        [Fact]
+        public void PreferencesOkAppliesSettingsToTheTree()
+        {
+            AddThreeSeatedPlayers();
+            UltraTree tree = ShowLoggedIn();
+            WhenOpen<PreferencesForm>(dialog =>
+            {
+                Field<CheckBox>(dialog, "alphabeticOrderCheckBox").Checked = true;
+                Field<CheckBox>(dialog, "autoStartupCheckBox").Checked = true;
+                Field<ComboBox>(dialog, "defaultPokerSiteComboBox").SelectedIndex = 0;
+                Field<ComboBox>(dialog, "defaultPlayerIconComboBox").SelectedItem = "Star";
+                Field<ListBox>(dialog, "alertsListBox").SelectedIndex = 4;
+                Field<TextBox>(dialog, "alertSoundFilePathTextBox").Text = "star.wav";
+                Field<FiltersSettings>(dialog, "filtersSettings").Holdem = false;
+                Field<Button>(dialog, "okButton").PerformClick();
+            });
+
+            Click("preferencesToolStripMenuItem");
+
+            Assert.Equal("amy (Site), bob (Site)", Texts(tree.Nodes[0]));
+            Assert.True(Config.Instance.AutoStartup);
+            Assert.Equal(2, Config.Instance.DefaultPokerClientId);
+            Assert.Equal("Star", Config.Instance.DefaultPlayerIconName);
+            Assert.Equal("star.wav", Config.Instance.GetOnlineAlertSettings("Star").AlertSoundFilePath);
+        }
+
+        [Fact]
+        public void PreferencesCancelDropsTheChanges()
+        {
+            AddThreeSeatedPlayers();
+            UltraTree tree = ShowLoggedIn();
+            WhenOpen<PreferencesForm>(dialog =>
+            {
+                Field<CheckBox>(dialog, "alphabeticOrderCheckBox").Checked = true;
+                Field<CheckBox>(dialog, "showMessageCheckBox").Checked = false;
+                Field<FiltersSettings>(dialog, "filtersSettings").Holdem = false;
+                Field<Button>(dialog, "cancelButton").PerformClick();
+            });
+
+            Click("preferencesToolStripMenuItem");
+
+            Assert.Equal("zed (Site), bob (Site), amy (Site)", Texts(tree.Nodes[0]));
+            Assert.False(Config.Instance.AlphabeticOrder);
+            Assert.True(Config.Instance.AlertsSettings[Config.OnlineAlertIndex].ShowMessage);
+            Assert.True(Config.Instance.FiltersSettings.Holdem);
+        }
+
+        [Fact]
+        public void CompanionProgramPlayersJoinTheWatchList()
+        {
+            UltraTree tree = ShowLoggedIn();
+            File.WriteAllText(Path.Combine(Path.GetDirectoryName(Application.LocalUserAppDataPath), "SmartBuddyPlayers.xml"),
+                "<Players><Items>" +
+                "<Player><Name>newbie</Name><PokerNetworkId>1</PokerNetworkId><PokerClientId>2</PokerClientId></Player>" +
+                "<Player><Name>stranger</Name><PokerNetworkId>7</PokerNetworkId><PokerClientId>7</PokerClientId></Player>" +
+                "</Items></Players>");
+
+            DateTime deadline = DateTime.Now.AddSeconds(10);
+            while (tree.Nodes[1].Nodes.Count == 0 && DateTime.Now < deadline)
+                Application.DoEvents();
+
+            Assert.Equal("newbie (Site)", Texts(tree.Nodes[1]));
+            Assert.Equal(1, Config.Instance.SmartBuddySettings.PlayersCount);
+        }
+
+        [Fact]
+        public void AboutBoxShowsProductNameAndVersion()
+        {
+            ShowLoggedIn();
+            string name = null, version = null;
+            WhenOpen<AboutSmartBuddyForm>(dialog =>
+            {
+                name = Field<Label>(dialog, "productNameLabel").Text;
+                version = Field<Label>(dialog, "versionLabel").Text;
+                dialog.Close();
+            });
+
+            Click("aboutSmartBuddyToolStripMenuItem");
+
+            Assert.Equal("Smart Buddy", name);
+            Assert.Equal("Version 1.0.0.0", version);
+        }
+
+        [Fact]
+        public void SettingsMenuSwitchesHidePlayers()
+        {
+            AddPlayer("away");
+            AddPlayer("star").Star = true;
+            SitAt(AddPlayer("seated"), PokerType.Holdem);
+            Config.Instance.FiltersSettings.RingGames = false;
+            UltraTree tree = ShowLoggedIn();
+
+            Click("showStarsToolStripMenuItem");
+            Assert.Equal("away (Site), seated (Site)", Texts(tree.Nodes[0]));
+            Click("showActivePlayersToolStripMenuItem");
+            Assert.Equal("seated (Site)", Texts(tree.Nodes[0]));
+            Click("applyFiltersToolStripMenuItem");
+            Assert.Equal("", Texts(tree.Nodes[0]));
+            Assert.True(Config.Instance.ApplyFilters && Config.Instance.ShowActivePlayers && !Config.Instance.ShowStars);
+        }
+
+        [Fact]
+        public void TooltipShowsTheHoveredPlayer()
+        {
+            Player player = AddPlayer("amy");
+            player.RealName = "Amy Smith";
+            UltraTree tree = ShowLoggedIn();
+            tree.Focus();
+            int y = 0;
+            while (tree.GetNodeFromPoint(0, y).Tag != player)
+                y++;
+
+            typeof(Control).GetMethod("OnMouseMove", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.None, 0, 5, y, 0) });
+
+            ToolTipPlayerInfoForm tooltip = Field<ToolTipPlayerInfoForm>(form, "toolTipPlayerInfoForm");
+            Assert.Same(player, tooltip.Player);
+            Assert.Equal("Amy Smith", Field<Label>(tooltip, "realNameLabel").Text);
+            Assert.True(tooltip.Location.X >= 0);
+        }
+
+        [Fact]
+        public void PlayerComingOnlineShowsAnAlert()
+        {
+            Config.Instance.EnableAlertSounds = false;
+            Player player = AddPlayer("amy");
+            player.Icon = Config.Instance.DefaultPlayerIcon.Icon;
+            ShowLoggedIn();
+            SitAt(player, PokerType.Holdem);
+
+            typeof(SmartBuddyForm).GetMethod("UpdatePlayersTree", BindingFlags.Instance | BindingFlags.NonPublic,
+                null, Type.EmptyTypes, null).Invoke(form, null);
+
+            AlertForm alert = null;
+            foreach (Form open in Application.OpenForms)
+                if (open is AlertForm)
+                    alert = (AlertForm)open;
+            Assert.Equal("amy (Site) is online", Field<Label>(alert, "messageLabel").Text);
+            alert.Close();
+        }
+    }
+}
