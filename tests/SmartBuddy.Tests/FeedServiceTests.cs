@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -17,39 +16,28 @@ namespace SmartBuddy.Tests
     /// starts on out/tests/FeedData.xml. Each test writes that file from the server's own data file
     /// and starts the program afresh as a guest.
     /// </summary>
-    [Collection("SmartBuddyForm")]
-    public class FeedServiceTests : IDisposable
+    public class FeedServiceTests : MainWindowTest
     {
         private static readonly XNamespace Ns = "http://www.pplserver.com/PokerFeedsServices/";
         private static readonly string DataPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../tests/FeedData.xml");
         private static readonly string ServerDataPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../FeedServer/FeedData.xml");
         private XElement data = XElement.Load(ServerDataPath);
-        private SmartBuddyForm form;
-        private System.Windows.Forms.Timer answerTimer = new System.Windows.Forms.Timer();
 
         public FeedServiceTests()
         {
-            data.Save(DataPath);
-            string folder = Path.GetDirectoryName(Application.LocalUserAppDataPath);
-            File.Delete(Path.Combine(folder, Config.ConfigFileName));
-            File.Delete(Path.Combine(folder, Config.SmartBuddyConfigFileName));
-            Config.Reload();
+            Save();
             // As on the thread Application.Run would use, so replies come back to it.
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-            form = new SmartBuddyForm();
-            form.Show();
+            ShowWindow();
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            answerTimer.Dispose();
             if (Get<bool>("login"))
                 Call("Logout");
             foreach (Form alert in Application.OpenForms.OfType<AlertForm>().ToArray())
                 alert.Close();
-            ((System.Windows.Forms.Timer)typeof(TableSharkPlayersUpdater).GetField("timer", BindingFlags.NonPublic | BindingFlags.Instance)
-                .GetValue(Get<TableSharkPlayersUpdater>("tableSharkPlayersUpdater"))).Stop();
-            form.Dispose();
+            base.Dispose();
             File.Copy(ServerDataPath, DataPath, true);
         }
 
@@ -133,7 +121,7 @@ namespace SmartBuddy.Tests
                 new XElement(Ns + "RealName", "Ann New"), new XElement(Ns + "Notes", "")));
             Save();
             Set("login", true);
-            Get<ToolStripMenuItem>("updateStarsListToolStripMenuItem").PerformClick();
+            Click("updateStarsListToolStripMenuItem");
             Player star = GroupNode(Resources.group_name_stars_list).Nodes.Cast<UltraTreeNode>().Select(n => (Player)n.Tag).Single(p => p.Name == "NewStar");
             Assert.True(star.Star);
         }
@@ -143,7 +131,7 @@ namespace SmartBuddy.Tests
         {
             LogIn();
             Config.Instance.SmartBuddySettings.AddPlayersGroup("Kept on the service");
-            Get<ToolStripMenuItem>("logoutToolStripMenuItem").PerformClick();
+            Click("logoutToolStripMenuItem");
             Assert.False(Get<bool>("login"));
             Config.Reload();
             SmartBuddyRemoteSettings settings = Config.Instance.LoadSettingsFromServer();
@@ -156,8 +144,8 @@ namespace SmartBuddy.Tests
             string message = null;
             Answer(dialog =>
                 {
-                    ((TextBox)dialog.Controls["emailTextBox"]).Text = "someone@example.com";
-                    ((Button)dialog.Controls["okButton"]).PerformClick();
+                    Field<TextBox>(dialog, "emailTextBox").Text = "someone@example.com";
+                    Ok(dialog);
                 },
                 box => message = CloseMessageBox(box));
             Get<Button>("getTrialLicenseButton").PerformClick();
@@ -187,7 +175,7 @@ namespace SmartBuddy.Tests
 
         private UltraTreeNode GroupNode(string name)
         {
-            return Get<UltraTree>("playersTree").Nodes.Cast<UltraTreeNode>().Single(n => ((PlayersGroup)n.Tag).Name == name);
+            return tree.Nodes.Cast<UltraTreeNode>().Single(n => ((PlayersGroup)n.Tag).Name == name);
         }
 
         /// <summary>
@@ -195,55 +183,12 @@ namespace SmartBuddy.Tests
         /// </summary>
         private UltraTreeNode WaitForPlayerNode(string name, Func<UltraTreeNode, bool> check)
         {
-            Func<UltraTreeNode> find = () => Get<UltraTree>("playersTree").Nodes.Cast<UltraTreeNode>()
+            Func<UltraTreeNode> find = () => tree.Nodes.Cast<UltraTreeNode>()
                 .SelectMany(g => g.Nodes.Cast<UltraTreeNode>()).Single(n => ((Player)n.Tag).Name == name);
             for (DateTime end = DateTime.Now.AddSeconds(15); !check(find()) && DateTime.Now < end; Thread.Sleep(20))
                 Application.DoEvents();
             Assert.True(check(find()));
             return find();
-        }
-
-        /// <summary>
-        /// Hands the modal dialogs the program opens next, in order, to the answers; they run in
-        /// the dialog's own message loop.
-        /// </summary>
-        private void Answer(params Action<Form>[] answers)
-        {
-            int next = 0;
-            Form last = null;
-            answerTimer.Interval = 50;
-            answerTimer.Tick += delegate
-            {
-                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-                if (dialog != null && dialog != last && next < answers.Length)
-                {
-                    last = dialog;
-                    answers[next++](dialog);
-                }
-            };
-            answerTimer.Start();
-        }
-
-        private static string CloseMessageBox(Form box)
-        {
-            string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
-            box.DialogResult = DialogResult.OK;
-            return text;
-        }
-
-        private T Get<T>(string field)
-        {
-            return (T)typeof(SmartBuddyForm).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-        }
-
-        private void Set(string field, object value)
-        {
-            typeof(SmartBuddyForm).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, value);
-        }
-
-        private void Call(string method)
-        {
-            typeof(SmartBuddyForm).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
         }
     }
 }

@@ -1,10 +1,7 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using System.Xml.Serialization;
 using Infragistics.Win.UltraWinTree;
 using SmartBuddy.Properties;
 using SmartBuddyLibrary;
@@ -16,14 +13,9 @@ namespace SmartBuddy.Tests
     /// Groups and players edited through the main window's menus, dialogs and drag and drop, in
     /// its logged-in state.
     /// </summary>
-    [Collection("SmartBuddyForm")]
-    public class GroupsAndPlayersTests : IDisposable
+    public class GroupsAndPlayersTests : MainWindowTest
     {
-        private SmartBuddyForm form;
-        private UltraTree tree;
-        private PokerClient site;
-        private PokerClient otherSite;
-        private List<Form> dialogs = new List<Form>();
+        private PokerClient otherSite = Site(3, 4, "Other");
 
         /// <summary>
         /// Starts from no saved settings, so the groups are Buddy, Watch and Stars List. The
@@ -32,74 +24,9 @@ namespace SmartBuddy.Tests
         /// </summary>
         public GroupsAndPlayersTests()
         {
-            string dataFolder = Path.GetDirectoryName(Application.LocalUserAppDataPath);
-            File.Delete(Path.Combine(dataFolder, Config.ConfigFileName));
-            File.Delete(Path.Combine(dataFolder, Config.SmartBuddyConfigFileName));
-            Config.Reload();
-            Config.Instance.UpdateStars = false;
-            SmartBuddyConfig smartBuddyConfig;
-            using (FileStream fs = File.OpenRead(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath),
-                Config.SmartBuddyConfigFileName)))
-                smartBuddyConfig = (SmartBuddyConfig)new XmlSerializer(typeof(SmartBuddyConfig)).Deserialize(fs);
-            site = Site(1, 2, "Site");
-            otherSite = Site(3, 4, "Other");
-            smartBuddyConfig.PokerNetworks = new PokerNetwork[] { site.PokerNetwork, otherSite.PokerNetwork };
-            Config.Instance.SmartBuddyConfig = smartBuddyConfig;
+            UseSites(site, otherSite);
             Config.Instance.DefaultPokerNetworkId = 3;
             Config.Instance.DefaultPokerClientId = 4;
-        }
-
-        /// <summary>
-        /// The dialogs are disposed here too: under Mono a dialog left to its finalizer still
-        /// detaches from its owner, which fails once the owner is gone.
-        /// </summary>
-        public void Dispose()
-        {
-            foreach (Form dialog in dialogs)
-                dialog.Dispose();
-            if (form != null)
-            {
-                Field<Timer>(Field<TableSharkPlayersUpdater>(form, "tableSharkPlayersUpdater"), "timer").Stop();
-                form.Dispose();
-            }
-        }
-
-        private static PokerClient Site(int networkId, int clientId, string name)
-        {
-            PokerNetwork network = new PokerNetwork();
-            network.PokerNetworkId = networkId;
-            PokerClient client = new PokerClient();
-            client.PokerClientId = clientId;
-            client.Name = name;
-            network.PokerClients = new PokerClient[] { client };
-            return client;
-        }
-
-        private static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-        }
-
-        private Player AddPlayer(string name, int group)
-        {
-            SmartBuddySettings settings = Config.Instance.SmartBuddySettings;
-            return settings.AddPlayer(name, settings.PlayersGroups[group], site);
-        }
-
-        /// <summary>
-        /// Shows the main window in the state a successful login leaves it in, since the login
-        /// itself always refuses.
-        /// </summary>
-        private void ShowLoggedIn()
-        {
-            form = new SmartBuddyForm();
-            form.Show();
-            typeof(SmartBuddyForm).GetField("login", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, true);
-            Field<Panel>(form, "loginPanel").Visible = false;
-            Field<ToolStripMenuItem>(form, "settingsToolStripMenuItem").Visible = true;
-            Field<ToolStripMenuItem>(form, "playersToolStripMenuItem").Visible = true;
-            tree = Field<UltraTree>(form, "playersTree");
-            tree.Visible = true;
         }
 
         /// <summary>
@@ -109,7 +36,7 @@ namespace SmartBuddy.Tests
         {
             node.Selected = true;
             tree.ActiveNode = node;
-            Field<ToolStripMenuItem>(form, menuItem).PerformClick();
+            Click(menuItem);
         }
 
         /// <summary>
@@ -125,46 +52,6 @@ namespace SmartBuddy.Tests
                 new object[] { new DragEventArgs(new DataObject(node), 0, p.X, p.Y, DragDropEffects.Move, DragDropEffects.Move) });
         }
 
-        /// <summary>
-        /// Answers the modal dialogs in the order they come to the top, each after its own modal
-        /// loop has started.
-        /// </summary>
-        private void Answer(params Action<Form>[] answers)
-        {
-            int next = 0;
-            Form last = null;
-            Timer timer = new Timer();
-            timer.Interval = 50;
-            timer.Tick += delegate
-            {
-                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-                if (dialog != null && dialog != last)
-                {
-                    last = dialog;
-                    dialogs.Add(dialog);
-                    Action<Form> answer = answers[next++];
-                    if (next == answers.Length)
-                        timer.Dispose();
-                    dialog.BeginInvoke((MethodInvoker)delegate { answer(dialog); });
-                }
-            };
-            timer.Start();
-        }
-
-        private static Action<Form> Reply(DialogResult result, Action<string> seen)
-        {
-            return box =>
-            {
-                seen((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
-                box.DialogResult = result;
-            };
-        }
-
-        private static void Ok(Form dialog)
-        {
-            Field<Button>(dialog, "okButton").PerformClick();
-        }
-
         private static Action<Form> Ok(string textBox, string text)
         {
             return dialog =>
@@ -172,12 +59,6 @@ namespace SmartBuddy.Tests
                 Field<TextBox>(dialog, textBox).Text = text;
                 Ok(dialog);
             };
-        }
-
-        private static void ChooseIcon(Form dialog, string name)
-        {
-            Field<ListView>(dialog, "iconsListView").Items.Cast<ListViewItem>().First(i => i.Text == name).Selected = true;
-            Ok(dialog);
         }
 
         /// <summary>
@@ -195,8 +76,8 @@ namespace SmartBuddy.Tests
         {
             ShowLoggedIn();
             string empty = null, taken = null;
-            Answer(Ok("groupNameTextBox", " "), Reply(DialogResult.OK, m => empty = m),
-                Ok("groupNameTextBox", "Watch List"), Reply(DialogResult.OK, m => taken = m),
+            Answer(Ok("groupNameTextBox", " "), box => empty = CloseMessageBox(box),
+                Ok("groupNameTextBox", "Watch List"), box => taken = CloseMessageBox(box),
                 Ok("groupNameTextBox", "Friends"));
 
             Click(tree.Nodes[0], "createNewGroupToolStripMenuItem");
@@ -212,7 +93,7 @@ namespace SmartBuddy.Tests
         {
             ShowLoggedIn();
             string taken = null;
-            Answer(Ok("newGroupNameTextBox", "Watch List"), Reply(DialogResult.OK, m => taken = m),
+            Answer(Ok("newGroupNameTextBox", "Watch List"), box => taken = CloseMessageBox(box),
                 Ok("newGroupNameTextBox", "Pals"));
 
             Click(tree.Nodes[0], "renameGroupToolStripMenuItem");
@@ -227,7 +108,7 @@ namespace SmartBuddy.Tests
         {
             ShowLoggedIn();
             string question = null;
-            Answer(Reply(DialogResult.Yes, m => question = m));
+            Answer(box => question = CloseMessageBox(box, DialogResult.Yes));
 
             Click(tree.Nodes[1], "deleteGroupToolStripMenuItem");
 
@@ -276,7 +157,7 @@ namespace SmartBuddy.Tests
             Config.Instance.SmartBuddySettings.AddPlayer("amy", Config.Instance.SmartBuddySettings.PlayersGroups[1], otherSite);
             ShowLoggedIn();
             string taken = null;
-            Answer(Ok("nameTextBox", "amy"), Reply(DialogResult.OK, m => taken = m),
+            Answer(Ok("nameTextBox", "amy"), box => taken = CloseMessageBox(box),
                 dialog => Field<Button>(dialog, "cancelButton").PerformClick());
 
             Click(tree.Nodes[0], "addAPlayerToolStripMenuItem");
@@ -289,7 +170,7 @@ namespace SmartBuddy.Tests
         [Fact]
         public void EditPlayerChangesRealNameNotesAndIcon()
         {
-            Player player = AddPlayer("amy", 0);
+            Player player = AddPlayer("amy");
             ShowLoggedIn();
             Answer(dialog =>
                 {
@@ -312,16 +193,15 @@ namespace SmartBuddy.Tests
         [Fact]
         public void ChangePlayerGroupByMenu()
         {
-            Player player = AddPlayer("amy", 0);
+            Player player = AddPlayer("amy");
             ShowLoggedIn();
             string question = null;
             Answer(dialog =>
                 {
-                    ComboBox groups = Field<ComboBox>(dialog, "groupComboBox");
-                    groups.SelectedItem = groups.Items.Cast<PlayersGroupComboBoxItem>().First(i => i.ToString() == "Watch List");
+                    Choose(dialog, "groupComboBox", "Watch List");
                     Ok(dialog);
                 },
-                Reply(DialogResult.Yes, m => question = m));
+                box => question = CloseMessageBox(box, DialogResult.Yes));
 
             Click(tree.Nodes[0].Nodes[0], "changePlayerGroupToolStripMenuItem");
 
@@ -335,9 +215,9 @@ namespace SmartBuddy.Tests
         [Fact]
         public void DragPlayerOntoAnotherGroupMovesIt()
         {
-            Player player = AddPlayer("amy", 0);
+            Player player = AddPlayer("amy");
             ShowLoggedIn();
-            Answer(Reply(DialogResult.Yes, m => { }));
+            Answer(box => CloseMessageBox(box, DialogResult.Yes));
 
             Drop(tree.Nodes[0].Nodes[0], tree.Nodes[2]);
 
@@ -349,10 +229,10 @@ namespace SmartBuddy.Tests
         [Fact]
         public void DeletePlayerAfterConfirmation()
         {
-            Player player = AddPlayer("amy", 0);
+            Player player = AddPlayer("amy");
             ShowLoggedIn();
             string question = null;
-            Answer(Reply(DialogResult.Yes, m => question = m));
+            Answer(box => question = CloseMessageBox(box, DialogResult.Yes));
 
             Click(tree.Nodes[0].Nodes[0], "deletePlayerToolStripMenuItem");
 
@@ -364,8 +244,8 @@ namespace SmartBuddy.Tests
         [Fact]
         public void DragPlayerOntoAnotherReordersPlayers()
         {
-            AddPlayer("zed", 0);
-            AddPlayer("amy", 0);
+            AddPlayer("zed");
+            AddPlayer("amy");
             ShowLoggedIn();
 
             Drop(tree.Nodes[0].Nodes[1], tree.Nodes[0].Nodes[0]);

@@ -1,8 +1,6 @@
-using System;
 using System.Data.Common;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -17,37 +15,25 @@ namespace SmartBuddy.Tests
     /// state, with the networks of the stand-in feed server (1 PartyPoker, 2 PokerStars) and the
     /// PostgreSQL server .ci/run starts (database, user and password "smartbuddy").
     /// </summary>
-    [Collection("SmartBuddyForm")]
-    public class ImportExportTests : IDisposable
+    public class ImportExportTests : MainWindowTest
     {
         private const string ClientsKey = @"SOFTWARE\Wow6432Node\SmartBuddyTests";
         private readonly string folder = Path.Combine(Path.GetTempPath(), "SmartBuddyImportExportTests");
-        private SmartBuddyForm form;
-        private Timer answerTimer = new Timer();
 
         /// <summary>
         /// Starts from no saved settings, so the groups are Buddy List, Watch List and Stars List.
         /// </summary>
         public ImportExportTests()
         {
-            string dataFolder = Path.GetDirectoryName(Application.LocalUserAppDataPath);
-            File.Delete(Path.Combine(dataFolder, Config.ConfigFileName));
-            File.Delete(Path.Combine(dataFolder, Config.SmartBuddyConfigFileName));
-            Config.Reload();
             Config.Instance.UpdateStars = false;
             if (Directory.Exists(folder))
                 Directory.Delete(folder, true);
             Directory.CreateDirectory(folder);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            answerTimer.Dispose();
-            if (form != null)
-            {
-                Field<Timer>(Get<TableSharkPlayersUpdater>("tableSharkPlayersUpdater"), "timer").Stop();
-                form.Dispose();
-            }
+            base.Dispose();
             Registry.LocalMachine.DeleteSubKeyTree(ClientsKey, false);
         }
 
@@ -67,16 +53,12 @@ namespace SmartBuddy.Tests
                     Choose(dialog, "groupComboBox", "Watch List");
                     Field<Button>(dialog, "changeIconButton").PerformClick();
                 },
-                icons =>
-                {
-                    Field<ListView>(icons, "iconsListView").Items.Cast<ListViewItem>().First(i => i.Text == "Star").Selected = true;
-                    Field<Button>(icons, "okButton").PerformClick();
-                },
+                icons => ChooseIcon(icons, "Star"),
                 dialog => Field<Button>(dialog, "importButton").PerformClick(),
                 box => message = CloseMessageBox(box),
                 dialog => dialog.Close());
 
-            Get<ToolStripMenuItem>("fromTextFileToolStripMenuItem").PerformClick();
+            Click("fromTextFileToolStripMenuItem");
 
             Assert.Equal(Resources.message_import_complete_successfully, message);
             SmartBuddySettings settings = Config.Instance.SmartBuddySettings;
@@ -109,7 +91,7 @@ namespace SmartBuddy.Tests
                 box => badLayout = CloseMessageBox(box),
                 dialog => dialog.Close());
 
-            Get<ToolStripMenuItem>("fromTextFileToolStripMenuItem").PerformClick();
+            Click("fromTextFileToolStripMenuItem");
 
             Assert.Equal(Resources.message_select_group, noGroup);
             Assert.Equal(Resources.message_invalid_field_index, badLayout);
@@ -190,7 +172,7 @@ namespace SmartBuddy.Tests
                 box => message = CloseMessageBox(box),
                 dialog => dialog.Close());
 
-            Get<ToolStripMenuItem>("exportToolStripMenuItem").PerformClick();
+            Click("exportToolStripMenuItem");
 
             Assert.Equal(Resources.message_export_complete_successfully, message);
             Assert.Equal(new[] { "Buddy List.txt", "Stars List.txt", "Watch List.txt" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(n => n));
@@ -247,7 +229,7 @@ namespace SmartBuddy.Tests
                 box => message = CloseMessageBox(box),
                 dialog => dialog.Close());
 
-            Get<ToolStripMenuItem>("fromPokerClientToolStripMenuItem").PerformClick();
+            Click("fromPokerClientToolStripMenuItem");
 
             Assert.Equal(Resources.message_import_complete_successfully, message);
             return Config.Instance.SmartBuddySettings.GetGroup("Watch List").Players;
@@ -269,7 +251,7 @@ namespace SmartBuddy.Tests
                     Field<TextBox>(editor, "databaseTextBox").Text = "smartbuddy";
                     Field<TextBox>(editor, "userNameTextBox").Text = "smartbuddy";
                     Field<TextBox>(editor, "passwordTextBox").Text = "smartbuddy";
-                    Field<Button>(dialog, "okButton").PerformClick();
+                    Ok(dialog);
                 },
                 dialog =>
                 {
@@ -279,7 +261,7 @@ namespace SmartBuddy.Tests
                 box => message = CloseMessageBox(box),
                 dialog => dialog.Close());
 
-            Get<ToolStripMenuItem>("fromPokerTrackerToolStripMenuItem").PerformClick();
+            Click("fromPokerTrackerToolStripMenuItem");
 
             return message;
         }
@@ -310,69 +292,12 @@ namespace SmartBuddy.Tests
         }
 
         /// <summary>
-        /// Shows the main window in the state a successful login leaves it in, since the login
-        /// itself always refuses.
-        /// </summary>
-        private void ShowLoggedIn()
-        {
-            form = new SmartBuddyForm();
-            form.Show();
-            typeof(SmartBuddyForm).GetField("login", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, true);
-            Get<Panel>("loginPanel").Visible = false;
-        }
-
-        /// <summary>
-        /// Hands the modal windows that come to the top next, in order, to the answers; each runs
-        /// in that window's own message loop.
-        /// </summary>
-        private void Answer(params Action<Form>[] answers)
-        {
-            int next = 0;
-            Form last = null;
-            answerTimer.Interval = 50;
-            answerTimer.Tick += delegate
-            {
-                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-                if (dialog != null && dialog != last && next < answers.Length)
-                {
-                    last = dialog;
-                    Action<Form> answer = answers[next++];
-                    dialog.BeginInvoke((MethodInvoker)delegate { answer(dialog); });
-                }
-            };
-            answerTimer.Start();
-        }
-
-        private static string CloseMessageBox(Form box)
-        {
-            string text = Field<string>(box, "msgbox_text");
-            box.DialogResult = DialogResult.OK;
-            return text;
-        }
-
-        /// <summary>
         /// Leaves the path box and the button as choosing the path with Browse does.
         /// </summary>
         private static void Browsed(Form dialog, string pathTextBox, string path, string button)
         {
             Field<TextBox>(dialog, pathTextBox).Text = path;
             Field<Button>(dialog, button).Enabled = true;
-        }
-
-        private static void Choose(Form dialog, string comboBox, string item)
-        {
-            ComboBox items = Field<ComboBox>(dialog, comboBox);
-            items.SelectedItem = items.Items.Cast<object>().First(i => items.GetItemText(i) == item);
-        }
-
-        private T Get<T>(string field)
-        {
-            return Field<T>(form, field);
-        }
-
-        private static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
-using System.Xml.Serialization;
 using Infragistics.Win.UltraWinTree;
 using SmartBuddyLibrary;
 using Xunit;
@@ -14,12 +13,8 @@ namespace SmartBuddy.Tests
     /// The main window in its logged-in state: Preferences, the companion program's players file,
     /// the About box, the Settings menu switches, the player tooltip and the online alert.
     /// </summary>
-    [Collection("SmartBuddyForm")]
-    public class PreferencesAndAlertsTests : IDisposable
+    public class PreferencesAndAlertsTests : MainWindowTest
     {
-        private SmartBuddyForm form;
-        private PokerClient site;
-
         /// <summary>
         /// Starts from no saved settings. The feed service would supply the poker networks; the
         /// test gives the shipped SmartBuddyConfig.xml one network with one site instead, and
@@ -27,40 +22,7 @@ namespace SmartBuddy.Tests
         /// </summary>
         public PreferencesAndAlertsTests()
         {
-            string dataFolder = Path.GetDirectoryName(Application.LocalUserAppDataPath);
-            File.Delete(Path.Combine(dataFolder, Config.ConfigFileName));
-            File.Delete(Path.Combine(dataFolder, Config.SmartBuddyConfigFileName));
-            Config.Reload();
-            Config.Instance.UpdateStars = false;
-            SmartBuddyConfig smartBuddyConfig;
-            using (FileStream fs = File.OpenRead(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath),
-                Config.SmartBuddyConfigFileName)))
-                smartBuddyConfig = (SmartBuddyConfig)new XmlSerializer(typeof(SmartBuddyConfig)).Deserialize(fs);
-            PokerNetwork network = new PokerNetwork();
-            network.PokerNetworkId = 1;
-            site = new PokerClient();
-            site.PokerClientId = 2;
-            site.Name = "Site";
-            network.PokerClients = new PokerClient[] { site };
-            smartBuddyConfig.PokerNetworks = new PokerNetwork[] { network };
-            Config.Instance.SmartBuddyConfig = smartBuddyConfig;
-        }
-
-        public void Dispose()
-        {
-            if (form != null)
-                form.Dispose();
-        }
-
-        private static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-        }
-
-        private Player AddPlayer(string name)
-        {
-            SmartBuddySettings settings = Config.Instance.SmartBuddySettings;
-            return settings.AddPlayer(name, settings.PlayersGroups[0], site);
+            UseSites(site);
         }
 
         private static void SitAt(Player player, PokerType pokerType)
@@ -81,48 +43,6 @@ namespace SmartBuddy.Tests
             Config.Instance.ApplyFilters = true;
         }
 
-        /// <summary>
-        /// Shows the main window and puts it in the state a successful login leaves it in, since
-        /// the login itself always refuses.
-        /// </summary>
-        private UltraTree ShowLoggedIn()
-        {
-            form = new SmartBuddyForm();
-            form.Show();
-            typeof(SmartBuddyForm).GetField("login", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, true);
-            Field<Panel>(form, "loginPanel").Visible = false;
-            Field<ToolStripMenuItem>(form, "settingsToolStripMenuItem").Visible = true;
-            Field<ToolStripMenuItem>(form, "playersToolStripMenuItem").Visible = true;
-            UltraTree tree = Field<UltraTree>(form, "playersTree");
-            tree.Visible = true;
-            return tree;
-        }
-
-        private void Click(string menuItem)
-        {
-            Field<ToolStripMenuItem>(form, menuItem).PerformClick();
-        }
-
-        /// <summary>
-        /// Runs act on the dialog of type T once it is open, from inside its modal loop.
-        /// </summary>
-        private static void WhenOpen<T>(Action<T> act) where T : Form
-        {
-            Timer timer = new Timer();
-            timer.Interval = 100;
-            timer.Tick += delegate
-            {
-                foreach (Form open in Application.OpenForms)
-                    if (open is T)
-                    {
-                        timer.Dispose();
-                        act((T)open);
-                        return;
-                    }
-            };
-            timer.Start();
-        }
-
         private static string Texts(UltraTreeNode groupNode)
         {
             List<string> texts = new List<string>();
@@ -136,8 +56,8 @@ namespace SmartBuddy.Tests
         public void PreferencesOkAppliesSettingsToTheTree()
         {
             AddThreeSeatedPlayers();
-            UltraTree tree = ShowLoggedIn();
-            WhenOpen<PreferencesForm>(dialog =>
+            ShowLoggedIn();
+            Answer(dialog =>
             {
                 Field<CheckBox>(dialog, "alphabeticOrderCheckBox").Checked = true;
                 Field<CheckBox>(dialog, "autoStartupCheckBox").Checked = true;
@@ -146,7 +66,7 @@ namespace SmartBuddy.Tests
                 Field<ListBox>(dialog, "alertsListBox").SelectedIndex = 4;
                 Field<TextBox>(dialog, "alertSoundFilePathTextBox").Text = "star.wav";
                 Field<FiltersSettings>(dialog, "filtersSettings").Holdem = false;
-                Field<Button>(dialog, "okButton").PerformClick();
+                Ok(dialog);
             });
 
             Click("preferencesToolStripMenuItem");
@@ -162,8 +82,8 @@ namespace SmartBuddy.Tests
         public void PreferencesCancelDropsTheChanges()
         {
             AddThreeSeatedPlayers();
-            UltraTree tree = ShowLoggedIn();
-            WhenOpen<PreferencesForm>(dialog =>
+            ShowLoggedIn();
+            Answer(dialog =>
             {
                 Field<CheckBox>(dialog, "alphabeticOrderCheckBox").Checked = true;
                 Field<CheckBox>(dialog, "showMessageCheckBox").Checked = false;
@@ -182,7 +102,7 @@ namespace SmartBuddy.Tests
         [Fact]
         public void CompanionProgramPlayersJoinTheWatchList()
         {
-            UltraTree tree = ShowLoggedIn();
+            ShowLoggedIn();
             File.WriteAllText(Path.Combine(Path.GetDirectoryName(Application.LocalUserAppDataPath), "SmartBuddyPlayers.xml"),
                 "<Players><Items>" +
                 "<Player><Name>newbie</Name><PokerNetworkId>1</PokerNetworkId><PokerClientId>2</PokerClientId></Player>" +
@@ -202,7 +122,7 @@ namespace SmartBuddy.Tests
         {
             ShowLoggedIn();
             string name = null, version = null;
-            WhenOpen<AboutSmartBuddyForm>(dialog =>
+            Answer(dialog =>
             {
                 name = Field<Label>(dialog, "productNameLabel").Text;
                 version = Field<Label>(dialog, "versionLabel").Text;
@@ -222,7 +142,7 @@ namespace SmartBuddy.Tests
             AddPlayer("star").Star = true;
             SitAt(AddPlayer("seated"), PokerType.Holdem);
             Config.Instance.FiltersSettings.RingGames = false;
-            UltraTree tree = ShowLoggedIn();
+            ShowLoggedIn();
 
             Click("showStarsToolStripMenuItem");
             Assert.Equal("away (Site), seated (Site)", Texts(tree.Nodes[0]));
@@ -238,7 +158,7 @@ namespace SmartBuddy.Tests
         {
             Player player = AddPlayer("amy");
             player.RealName = "Amy Smith";
-            UltraTree tree = ShowLoggedIn();
+            ShowLoggedIn();
             tree.Focus();
             int y = 0;
             while (tree.GetNodeFromPoint(0, y).Tag != player)
@@ -247,7 +167,7 @@ namespace SmartBuddy.Tests
             typeof(Control).GetMethod("OnMouseMove", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.None, 0, 5, y, 0) });
 
-            ToolTipPlayerInfoForm tooltip = Field<ToolTipPlayerInfoForm>(form, "toolTipPlayerInfoForm");
+            ToolTipPlayerInfoForm tooltip = Get<ToolTipPlayerInfoForm>("toolTipPlayerInfoForm");
             Assert.Same(player, tooltip.Player);
             Assert.Equal("Amy Smith", Field<Label>(tooltip, "realNameLabel").Text);
             Assert.True(tooltip.Location.X >= 0);
@@ -262,8 +182,7 @@ namespace SmartBuddy.Tests
             ShowLoggedIn();
             SitAt(player, PokerType.Holdem);
 
-            typeof(SmartBuddyForm).GetMethod("UpdatePlayersTree", BindingFlags.Instance | BindingFlags.NonPublic,
-                null, Type.EmptyTypes, null).Invoke(form, null);
+            Call("UpdatePlayersTree");
 
             AlertForm alert = null;
             foreach (Form open in Application.OpenForms)
