@@ -242,7 +242,7 @@ namespace SmartBuddy
                         if (pokerClientFieldIndex >= 0 && pokerClientFieldIndex < fields.Count)
                         {
                             // A non-numeric client field leaves pokerClientId at -1, which falls
-                            // back to the default client's network below.
+                            // back to the client chosen in the combo box below.
                             try { pokerClientId = Convert.ToInt32(fields[pokerClientFieldIndex]); }
                             catch (Exception) { }
                         }
@@ -253,14 +253,16 @@ namespace SmartBuddy
                         if (playerName != string.Empty)
                         {
                             int playerId = -1;
+                            PokerClient pokerClient = null;
                             try
                             {
                                 // When the row's client column holds a number, it chooses the
-                                // network for the lookup. Otherwise the default client's network
-                                // is used. Any failure here ends the whole import with the
-                                // invalid-format message, so the players collected so far never
-                                // reach smartBuddyForm.AddPlayers.
-                                playerId = Config.Instance.PokerFeedsService.FindPlayer(pokerClientId == -1 ? ((PokerSiteComboBoxItem)this.pokerSiteComboBox.SelectedItem).PokerClient.PokerNetwork.PokerNetworkId : this.smartBuddyConfig.GetPokerClient(-1, pokerClientId).PokerNetwork.PokerNetworkId, playerName);
+                                // client the player is looked up and added under. Otherwise the
+                                // client chosen in the combo box is used. Any failure here ends
+                                // the whole import with the invalid-format message, so the players
+                                // collected so far never reach smartBuddyForm.AddPlayers.
+                                pokerClient = pokerClientId == -1 ? ((PokerSiteComboBoxItem)this.pokerSiteComboBox.SelectedItem).PokerClient : this.smartBuddyConfig.GetPokerClient(-1, pokerClientId);
+                                playerId = Config.Instance.PokerFeedsService.FindPlayer(pokerClient.PokerNetwork.PokerNetworkId, playerName);
                             }
                             catch (Exception) { throw new ApplicationException(Properties.Resources.message_invalid_file_format); }
                             // Names rejected as invalid or already present are skipped without
@@ -270,7 +272,7 @@ namespace SmartBuddy
                                 Player player = this.smartBuddySettings.AddPlayer(
                                     playerName,
                                     ((PlayersGroupComboBoxItem)this.groupComboBox.SelectedItem).PlayersGroup,
-                                    ((PokerSiteComboBoxItem)this.pokerSiteComboBox.SelectedItem).PokerClient);
+                                    pokerClient);
                                 if (playerRealName != null) player.RealName = playerRealName;
                                 if (playerNotes != null) player.Notes = new string[] { playerNotes };
                                 if (playerId != -1) player.PlayerId = playerId;

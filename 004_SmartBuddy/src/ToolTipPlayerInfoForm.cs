@@ -160,11 +160,11 @@ namespace SmartBuddy
                 pokerSiteLabel.Text = smartBuddyConfig.GetPokerClient(player.PokerNetworkId, player.PokerClientId).Name;
                 realNameLabel.Text = player.RealName;
                 
-                if (player.Active)
+                if (player.Active || player.LastOnlineTime == DateTime.MinValue)
                 {
                     lastOnlineLabel.Text = String.Empty;
                 }
-                else if (player.LastOnlineTime != DateTime.MinValue)
+                else
                 {
                     lastOnlineLabel.Text = player.LastOnlineTime.ToString();
                 }

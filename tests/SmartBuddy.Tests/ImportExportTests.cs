@@ -40,7 +40,7 @@ namespace SmartBuddy.Tests
         [Fact]
         public void ImportTextFileIntoChosenGroup()
         {
-            string path = Write("players.txt", "Alice,Alice Müller,Yellow,bluffs\nBob,Bob Jones,,calls\n", Encoding.Unicode);
+            string path = Write("players.txt", "2,Alice,Alice Müller,Yellow,bluffs\n,Bob,Bob Jones,,calls\n1,FlopKing,Frank Lopez\n", Encoding.Unicode);
             ShowLoggedIn();
             string message = null;
             Answer(dialog =>
@@ -48,7 +48,6 @@ namespace SmartBuddy.Tests
                     Browsed(dialog, "filePathTextBox", path, "importButton");
                     Field<ComboBox>(dialog, "fieldDelimiterComboBox").Text = ",";
                     Field<ComboBox>(dialog, "fileFormatComboBox").SelectedIndex = 1;
-                    Field<CheckBox>(dialog, "pokerClientCheckBox").Checked = false;
                     Choose(dialog, "pokerSiteComboBox", "PokerStars");
                     Choose(dialog, "groupComboBox", "Watch List");
                     Field<Button>(dialog, "changeIconButton").PerformClick();
@@ -62,8 +61,9 @@ namespace SmartBuddy.Tests
 
             Assert.Equal(Resources.message_import_complete_successfully, message);
             SmartBuddySettings settings = Config.Instance.SmartBuddySettings;
-            Player alice = settings.GetPlayerByName(2, "Alice"), bob = settings.GetPlayerByName(2, "Bob");
-            Assert.Equal(new[] { alice, bob }, settings.GetGroup("Watch List").Players);
+            Player alice = settings.GetPlayerByName(2, "Alice"), bob = settings.GetPlayerByName(2, "Bob"), frank = settings.GetPlayerByName(1, "FlopKing");
+            Assert.Equal(new[] { alice, bob, frank }, settings.GetGroup("Watch List").Players);
+            Assert.Equal(new[] { 1, 1, 101 }, new[] { frank.PokerNetworkId, frank.PokerClientId, frank.PlayerId });
             Assert.Equal(new object[] { "Alice Müller", new[] { "bluffs" }, 202 }, new object[] { alice.RealName, alice.Notes, alice.PlayerId });
             Assert.Equal(new object[] { "Bob Jones", new[] { "calls" }, 203 }, new object[] { bob.RealName, bob.Notes, bob.PlayerId });
             Assert.Same(Config.Instance.SmartBuddyConfig.GetPlayerIcon("Yellow").Icon, alice.Icon);

@@ -156,19 +156,24 @@ namespace SmartBuddy.Tests
         [Fact]
         public void TooltipShowsTheHoveredPlayer()
         {
-            Player player = AddPlayer("amy");
+            Player player = AddPlayer("amy"), seenOffline = AddPlayer("bob");
             player.RealName = "Amy Smith";
+            seenOffline.LastOnlineTime = new DateTime(2024, 4, 30, 18, 0, 0);
             ShowLoggedIn();
             tree.Focus();
-            int y = 0;
-            while (tree.GetNodeFromPoint(0, y).Tag != player)
-                y++;
-
-            typeof(Control).GetMethod("OnMouseMove", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.None, 0, 5, y, 0) });
-
             ToolTipPlayerInfoForm tooltip = Get<ToolTipPlayerInfoForm>("toolTipPlayerInfoForm");
-            Assert.Same(player, tooltip.Player);
+
+            foreach (Player hovered in new[] { seenOffline, player })
+            {
+                int y = 0;
+                while (tree.GetNodeFromPoint(0, y).Tag != hovered)
+                    y++;
+                typeof(Control).GetMethod("OnMouseMove", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.None, 0, 5, y, 0) });
+                Assert.Same(hovered, tooltip.Player);
+                Assert.Equal(hovered == player ? string.Empty : seenOffline.LastOnlineTime.ToString(), Field<Label>(tooltip, "lastOnlineLabel").Text);
+            }
+
             Assert.Equal("Amy Smith", Field<Label>(tooltip, "realNameLabel").Text);
             Assert.True(tooltip.Location.X >= 0);
         }
