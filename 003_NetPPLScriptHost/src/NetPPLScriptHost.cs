@@ -231,7 +231,9 @@ namespace NetPPLScriptHost
                         new System.Xml.Serialization.XmlSerializer(typeof(ScriptSettings));
                     serializer.Serialize(sw, this);
                 }
-                catch (Exception) { }
+                // Passed on, as Load does: the file is already truncated, so a failed save must
+                // not look like a saved one.
+                catch (Exception) { throw; }
                 finally
                 {
                     sw.Close();
@@ -807,11 +809,11 @@ namespace NetPPLScriptHost
                         {
                             obj = method.Invoke(null, new object[] { strValue });
                         }
-                        catch (TargetInvocationException)
+                        catch (TargetInvocationException e)
                         {
-                            // On any parse failure the value becomes a boxed int 0 whatever its
-                            // previous type, so ParamType then reports "Integer".
-                            obj = 0;
+                            // A parse failure is passed on, so the grid refuses the text and the
+                            // value keeps its type.
+                            throw e.InnerException;
                         }
                     }
                     else if (t == typeof(ComPoint))

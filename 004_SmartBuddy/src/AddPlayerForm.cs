@@ -86,6 +86,7 @@ namespace SmartBuddy
             {
                 pictureBox.Image = changeIconForm.Image;
             }
+            changeIconForm.Dispose();
         }
 
         /// <summary>

@@ -90,8 +90,12 @@ namespace SmartBuddy
                         }
                         catch (Exception)
                         {
-                            instance = new Config();
-                            Instance.InitializeDefault();
+                            // A failure after the file loaded keeps the loaded configuration.
+                            if (instance == null)
+                            {
+                                instance = new Config();
+                                Instance.InitializeDefault();
+                            }
                         }
                     }      
                 }
@@ -347,7 +351,7 @@ namespace SmartBuddy
 					return algs;
 				}
 			}
-			return alertsSettings[OnlineAlertIndex];
+			return AlertsSettings[OnlineAlertIndex];
 		}
 		
 		public AlertSettings[] ExtendedAlertsSettings
@@ -561,11 +565,18 @@ namespace SmartBuddy
 		
 		public void Logout()
 		{
-			Save(true);
-			
 			try
 			{
-				pokerFeedsService.Logout();
+				// A failed upload is reported like a failed logout; the server logout is still
+				// tried, and the guest token set below.
+				try
+				{
+					Save(true);
+				}
+				finally
+				{
+					pokerFeedsService.Logout();
+				}
 			}
 			catch (Exception e)
 			{

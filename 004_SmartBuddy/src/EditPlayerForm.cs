@@ -61,6 +61,7 @@ namespace SmartBuddy
             {
                 pictureBox.Image = changeIconForm.Image;
             }
+            changeIconForm.Dispose();
         }
 
         private void okButton_Click(object sender, EventArgs e)

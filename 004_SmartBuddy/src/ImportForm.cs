@@ -195,6 +195,9 @@ namespace SmartBuddy
             if (this.notesCheckBox.Checked) notesFieldIndex = Convert.ToInt32(this.notesFieldIndexNumericUpDown.Value);
 
             List<Player> players = new List<Player>();
+            // The choices are read once: the dialog stays open to Abort while the rows are read.
+            PlayersGroupComboBoxItem groupItem = (PlayersGroupComboBoxItem)this.groupComboBox.SelectedItem;
+            PokerSiteComboBoxItem pokerSiteItem = (PokerSiteComboBoxItem)this.pokerSiteComboBox.SelectedItem;
 
             // Reset on every run so that an abort from an earlier run does not stop this one at
             // once.
@@ -261,7 +264,7 @@ namespace SmartBuddy
                                 // client chosen in the combo box is used. Any failure here ends
                                 // the whole import with the invalid-format message, so the players
                                 // collected so far never reach smartBuddyForm.AddPlayers.
-                                pokerClient = pokerClientId == -1 ? ((PokerSiteComboBoxItem)this.pokerSiteComboBox.SelectedItem).PokerClient : this.smartBuddyConfig.GetPokerClient(-1, pokerClientId);
+                                pokerClient = pokerClientId == -1 ? pokerSiteItem.PokerClient : this.smartBuddyConfig.GetPokerClient(-1, pokerClientId);
                                 playerId = Config.Instance.PokerFeedsService.FindPlayer(pokerClient.PokerNetwork.PokerNetworkId, playerName);
                             }
                             catch (Exception) { throw new ApplicationException(Properties.Resources.message_invalid_file_format); }
@@ -271,7 +274,7 @@ namespace SmartBuddy
                             {
                                 Player player = this.smartBuddySettings.AddPlayer(
                                     playerName,
-                                    ((PlayersGroupComboBoxItem)this.groupComboBox.SelectedItem).PlayersGroup,
+                                    groupItem.PlayersGroup,
                                     pokerClient);
                                 if (playerRealName != null) player.RealName = playerRealName;
                                 if (playerNotes != null) player.Notes = new string[] { playerNotes };
@@ -307,9 +310,9 @@ namespace SmartBuddy
                 this.progressBar.Visible = false;
             }
             
-            // The main form receives the imported players in one call, under the group that is
-            // selected at the end. When no row produced a player, the call is skipped.
-            if (players.Count > 0) this.smartBuddyForm.AddPlayers(players.ToArray(), ((PlayersGroupComboBoxItem)this.groupComboBox.SelectedItem).PlayersGroup);
+            // The main form receives the imported players in one call, under the group they were
+            // added to. When no row produced a player, the call is skipped.
+            if (players.Count > 0) this.smartBuddyForm.AddPlayers(players.ToArray(), groupItem.PlayersGroup);
         }
 
         private void importButton_Click(object sender, EventArgs e)
@@ -402,6 +405,7 @@ namespace SmartBuddy
             {
                 this.pictureBox.Image = changeIconForm.Image;
             }
+            changeIconForm.Dispose();
         }
 
         private void abortButton_Click(object sender, EventArgs e)

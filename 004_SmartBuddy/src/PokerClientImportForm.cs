@@ -52,6 +52,7 @@ namespace SmartBuddy {
 			if (changeIconForm.ShowDialog(this) == DialogResult.OK) {
 				pictureBox.Image = changeIconForm.Image;
 			}
+			changeIconForm.Dispose();
 		}
 
 		/// <summary>
@@ -135,9 +136,12 @@ namespace SmartBuddy {
 			importButton.Visible = false;
 			closeButton.Enabled = false;
 			try {
+				// The choices are read once: the dialog stays open to Abort while the items are added.
+				PokerClient pokerClient = ((PokerSiteComboBoxItem)(pokerSiteComboBox.SelectedItem)).PokerClient;
+				PlayersGroup playersGroup = ((PlayersGroupComboBoxItem)(groupComboBox.SelectedItem)).PlayersGroup;
 				// Разбор файла.
-				NotesParser notesParser = GetNotesParser(((PokerSiteComboBoxItem)(pokerSiteComboBox.SelectedItem)).PokerClient.PokerClientId);
-				NotesItem[] notesItems = notesParser.Parse(((PokerSiteComboBoxItem)(pokerSiteComboBox.SelectedItem)).PokerClient.NotesFilePath);
+				NotesParser notesParser = GetNotesParser(pokerClient.PokerClientId);
+				NotesItem[] notesItems = notesParser.Parse(pokerClient.NotesFilePath);
 				progressBar.Minimum = 0;
 				progressBar.Value = 0;
 				// The value is raised once per item, including items with no name, so it reaches
@@ -153,7 +157,7 @@ namespace SmartBuddy {
 						// Добавление игрока в базу данных PokerFeeds.
 						try {
 							// A lookup failure is ignored so that it does not stop the import.
-							Config.Instance.PokerFeedsService.FindPlayer(((PokerSiteComboBoxItem)(pokerSiteComboBox.SelectedItem)).PokerClient.PokerNetwork.PokerNetworkId, name);
+							Config.Instance.PokerFeedsService.FindPlayer(pokerClient.PokerNetwork.PokerNetworkId, name);
 						} catch (Exception) { }
 
 						// Отображение игрока в дереве групп.
@@ -162,8 +166,8 @@ namespace SmartBuddy {
 							// Invalid or already existing names throw and are skipped without a
 							// message.
 							Player player= smartBuddySettings.AddPlayer(name, 
-								((PlayersGroupComboBoxItem)(groupComboBox.SelectedItem)).PlayersGroup, 
-								((PokerSiteComboBoxItem)(pokerSiteComboBox.SelectedItem)).PokerClient);
+								playersGroup,
+								pokerClient);
 							player.Notes = GetTextLines(notesItem.Text);
 							player.Icon= pictureBox.Image;
 							players.Add(player);
@@ -181,7 +185,7 @@ namespace SmartBuddy {
 				// Players added before an abort are still handed over in one batch, and the
 				// completion message is shown after an abort too.
 				if (players.Count > 0) {
-					smartBuddyForm.AddPlayers(players.ToArray(), ((PlayersGroupComboBoxItem)(groupComboBox.SelectedItem)).PlayersGroup);
+					smartBuddyForm.AddPlayers(players.ToArray(), playersGroup);
 				}
 				MessageBox.Show(Properties.Resources.message_import_complete_successfully, Properties.Resources.caption_smart_buddy, 
 					MessageBoxButtons.OK, MessageBoxIcon.Information);

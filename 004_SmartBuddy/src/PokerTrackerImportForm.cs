@@ -99,6 +99,7 @@ namespace SmartBuddy
             {
                 this.pictureBox.Image = changeIconForm.Image;
             }
+            changeIconForm.Dispose();
         }
 
         private void abortButton_Click(object sender, EventArgs e)

@@ -179,6 +179,7 @@ namespace SmartBuddy
                     MessageBox.Show(this, global::SmartBuddy.Properties.Resources.message_pokerclientloginrequired, global::SmartBuddy.Properties.Resources.caption_opentable, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     }
                 // Any exit code other than 2, 3 or 4 closes the dialog without a message.
+                waitProcess.Close();
                 Close();
                 }
             }

@@ -87,9 +87,11 @@ namespace SmartBuddyLibrary
                             // of "SOFTWARE\" in the key, not just the first.
                             k = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(new Regex(@"SOFTWARE\\", RegexOptions.IgnoreCase).Replace(this.registerKey, @"SOFTWARE\Wow6432Node\"));
                         }
-                        // A missing key or value leaves k or the result null; the exception this
-                        // throws is swallowed below and the default path is used instead.
-                        retValue = (string)k.GetValue(this.registerValue);
+                        // A missing key leaves k null; the exception this throws is swallowed
+                        // below and the default path is used instead. A missing value reads as
+                        // empty.
+                        retValue = (string)k.GetValue(this.registerValue, string.Empty);
+                        k.Close();
                         // The registry value may name a file (for example the client's exe) rather
                         // than a folder, so the last path segment is dropped.
                         if (!Directory.Exists(retValue))
@@ -127,7 +129,7 @@ namespace SmartBuddyLibrary
                     // Only the first segment matched as "Program Files\" is replaced with the
                     // actual ProgramFiles folder name, e.g. "C:\Program Files\X" becomes
                     // "C:\Program Files (x86)\X".
-                    retValue = new Regex(@"Program\sFiles\\", RegexOptions.IgnoreCase).Replace(retValue, Path.GetFileName(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles)));
+                    retValue = new Regex(@"Program\sFiles\\", RegexOptions.IgnoreCase).Replace(retValue, Path.GetFileName(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles)) + @"\", 1);
                 }
                 return retValue;
             }
@@ -437,8 +439,10 @@ namespace SmartBuddyLibrary
                     var g = Graphics.FromImage(this.greyedIcon);
                     // Clears the new bitmap to transparent first, so only the disabled-style image
                     // shows and no background is added.
-                    g.FillRectangle(new SolidBrush(Color.Transparent), 0, 0, this.greyedIcon.Width, this.greyedIcon.Height);
+                    using (var brush = new SolidBrush(Color.Transparent))
+                        g.FillRectangle(brush, 0, 0, this.greyedIcon.Width, this.greyedIcon.Height);
                     ControlPaint.DrawImageDisabled(g, this.icon, 0, 0, Color.Transparent);
+                    g.Dispose();
                 }
                 return this.greyedIcon;
             }

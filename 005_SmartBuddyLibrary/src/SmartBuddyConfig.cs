@@ -108,10 +108,12 @@ namespace SmartBuddyLibrary
                         // A repeated name gets a numeric suffix: three icons named "Ace" become
                         // "Ace", "Ace2" and "Ace3". The counter is kept under the base name, and
                         // the suffixed name is also recorded so a later icon with that exact name
-                        // is renumbered too.
+                        // is renumbered too. A suffix already taken by another icon is skipped.
                         if (iconsList.TryGetValue(icon.Name, out iconVersion))
                         {
-                            iconVersion++;
+                            do
+                                iconVersion++;
+                            while (iconsList.ContainsKey(String.Format("{0}{1}", icon.Name, iconVersion)));
                             iconsList[icon.Name] = iconVersion;
                             icon.Name = String.Format("{0}{1}", icon.Name, iconVersion);
                         }

@@ -137,10 +137,12 @@ namespace SmartBuddyLibrary
         /// <summary>
         /// The source is removed first so the index of the destination is taken after the shift;
         /// the source lands just before the destination. Both must be in the list, or Insert gets
-        /// -1 and throws.
+        /// -1 and throws; a group put onto itself stays where it is.
         /// </summary>
         public void Reposition(PlayersGroup srcPlayersGroup, PlayersGroup dstPlayersGroup)
         {
+            if (srcPlayersGroup == dstPlayersGroup)
+                return;
             playersGroups.Remove(srcPlayersGroup);
             playersGroups.Insert(playersGroups.IndexOf(dstPlayersGroup), srcPlayersGroup);
         }
@@ -340,10 +342,12 @@ namespace SmartBuddyLibrary
 
         /// <summary>
         /// Same ordering rule as group repositioning: the source ends up just before the
-        /// destination, and both must be in this group.
+        /// destination, and both must be in this group; a player put onto itself stays.
         /// </summary>
         public void Reposition(Player srcPlayer, Player dstPlayer)
         {
+            if (srcPlayer == dstPlayer)
+                return;
             players.Remove(srcPlayer);
             players.Insert(players.IndexOf(dstPlayer), srcPlayer);
         }
@@ -393,10 +397,12 @@ namespace SmartBuddyLibrary
                 {
                     try
                     {
-                        // The image is read from a stream opened with shared read access.
+                        // The image is read from a stream opened with shared read access, and
+                        // copied, since an image needs the stream it was read from while it lives.
                         using (FileStream fs = new FileStream(value, FileMode.Open, FileAccess.Read, FileShare.Read))
                         {
-                            icon = Image.FromStream(fs);
+                            using (Image image = Image.FromStream(fs))
+                                icon = new Bitmap(image);
                         }
                     }
                     catch (Exception) { }

@@ -67,14 +67,14 @@ namespace NetPPLScriptHost.Tests
         }
 
         [Fact]
-        public void ConverterGivesIntegerZeroWhenParsingFails()
+        public void ConverterRefusesTextThatDoesNotParse()
         {
             Param param = new Param("MinStake", 0.5);
 
-            param.Value = ConvertFrom(param, "cheap");
+            Assert.Throws<FormatException>(() => ConvertFrom(param, "cheap"));
 
-            Assert.Equal("Integer", param.ParamType);
-            Assert.Equal(0, param.Value);
+            Assert.Equal("Double", param.ParamType);
+            Assert.Equal(0.5, param.Value);
         }
 
         [Fact]

@@ -54,6 +54,16 @@ namespace NetPPLScriptHost.Tests
         }
 
         [Fact]
+        public void SaveReportsAValueItCannotWrite()
+        {
+            string fileName = Path.GetTempFileName();
+            ScriptSettings settings = TwoSections();
+            settings.GetSection(0).SetParam("Version", new System.Version(1, 0));
+
+            Assert.Throws<System.InvalidOperationException>(() => settings.Save(fileName));
+        }
+
+        [Fact]
         public void CloneIsADeepCopy()
         {
             ScriptSettings settings = TwoSections();

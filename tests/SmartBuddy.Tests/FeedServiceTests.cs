@@ -136,6 +136,17 @@ namespace SmartBuddy.Tests
             Config.Reload();
             SmartBuddyRemoteSettings settings = Config.Instance.LoadSettingsFromServer();
             Assert.Contains(settings.PlayersGroups, g => g.Name == "Kept on the service");
+
+            // With the service gone, the failed upload is reported and the logout still ends.
+            LogIn();
+            Config.Instance.UpdateStars = false;
+            Config.Instance.PokerFeedsService.Url = "http://localhost:1/PokerFeedsService.asmx";
+            string message = null;
+            Answer(box => message = CloseMessageBox(box));
+            Click("logoutToolStripMenuItem");
+            Assert.StartsWith(Resources.message_server_error, message);
+            Assert.False(Get<bool>("login"));
+            Assert.Equal(Config.GuestUserName, Config.Instance.UserTokenName);
         }
 
         [Fact]

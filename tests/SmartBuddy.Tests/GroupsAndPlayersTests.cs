@@ -122,6 +122,7 @@ namespace SmartBuddy.Tests
             ShowLoggedIn();
 
             Drop(tree.Nodes[2], tree.Nodes[0]);
+            Drop(tree.Nodes[1], tree.Nodes[1]);
 
             Assert.Equal(new[] { "Stars List", "Buddy List", "Watch List" }, GroupNames());
         }
@@ -249,6 +250,7 @@ namespace SmartBuddy.Tests
             ShowLoggedIn();
 
             Drop(tree.Nodes[0].Nodes[1], tree.Nodes[0].Nodes[0]);
+            Drop(tree.Nodes[0].Nodes[1], tree.Nodes[0].Nodes[1]);
 
             Assert.Equal(new[] { "amy", "zed" }, tree.Nodes[0].Nodes.Cast<UltraTreeNode>().Select(n => ((Player)n.Tag).Name));
             Assert.Equal(new[] { "amy", "zed" }, Config.Instance.SmartBuddySettings.PlayersGroups[0].Players.Select(p => p.Name));

@@ -104,10 +104,10 @@ namespace SmartBuddy.Tests
         {
             ShowLoggedIn();
             File.WriteAllText(Path.Combine(Path.GetDirectoryName(Application.LocalUserAppDataPath), "SmartBuddyPlayers.xml"),
-                "<Players><Items>" +
+                "<Players>" +
                 "<Player><Name>newbie</Name><PokerNetworkId>1</PokerNetworkId><PokerClientId>2</PokerClientId></Player>" +
                 "<Player><Name>stranger</Name><PokerNetworkId>7</PokerNetworkId><PokerClientId>7</PokerClientId></Player>" +
-                "</Items></Players>");
+                "</Players>");
 
             DateTime deadline = DateTime.Now.AddSeconds(10);
             while (tree.Nodes[1].Nodes.Count == 0 && DateTime.Now < deadline)
@@ -181,6 +181,8 @@ namespace SmartBuddy.Tests
         [Fact]
         public void PlayerComingOnlineShowsAnAlert()
         {
+            // A player type with no alert of its own falls back to the online alert.
+            Assert.Equal("online.wav", Config.Instance.GetOnlineAlertSettings("Unknown").AlertSoundFilePath);
             Config.Instance.EnableAlertSounds = false;
             Player player = AddPlayer("amy");
             player.Icon = Config.Instance.DefaultPlayerIcon.Icon;

@@ -41,10 +41,11 @@ namespace SmartBuddyLibrary.Tests
             SmartBuddyConfig config = new SmartBuddyConfig();
 
             config.Icons = new PlayerIcon[] { new PlayerIcon(), Configured("Ace", Color.Red), new PlayerIcon(),
-                Configured("Ace", Color.Blue), Configured("Ace", Color.Green) };
+                Configured("Ace", Color.Blue), Configured("Ace", Color.Green), Configured("Ace4", Color.Gray),
+                Configured("Ace", Color.White) };
 
             string[] names = System.Array.ConvertAll(config.Icons, icon => icon.Name);
-            Assert.Equal(new string[] { "Default Avatar", "Ace", "Default Avatar2", "Ace2", "Ace3" }, names);
+            Assert.Equal(new string[] { "Default Avatar", "Ace", "Default Avatar2", "Ace2", "Ace3", "Ace4", "Ace5" }, names);
         }
 
         [Fact]

@@ -18,7 +18,7 @@ namespace SmartBuddy.TableSharkIntegration
         /// <summary>
         /// Get-only: XmlSerializer adds into this existing list when reading.
         /// </summary>
-        [XmlArrayItem("Player", typeof(TableSharkPlayer))]
+        [XmlElement("Player", typeof(TableSharkPlayer))]
         public List<TableSharkPlayer> Items
             {
             get

@@ -102,6 +102,7 @@ namespace SmartBuddy.TableSharkIntegration
                     // Release runs even after a failed read or delete, so the other process is not
                     // left blocked; any exception in between is swallowed and null is returned.
                     tableSharkPlayersFileAccessMutex.ReleaseMutex();
+                    tableSharkPlayersFileAccessMutex.Close();
                 }
             }
             return tableSharkPlayers;
