@@ -79,11 +79,11 @@ namespace Infragistics.Win.UltraWinListView
 
             // Only these contexts observe the state-specific appearances.
             //
-            bool m_observingStateSpecificAppearances = (context == ItemAppearanceResolutionContext.Image) || (context == ItemAppearanceResolutionContext.TextArea) || (context == ItemAppearanceResolutionContext.EmbeddableEditor);
+            bool observingStateSpecificAppearances = (context == ItemAppearanceResolutionContext.Image) || (context == ItemAppearanceResolutionContext.TextArea) || (context == ItemAppearanceResolutionContext.EmbeddableEditor);
 
             // Resolve each state appearance if there is one.
             //
-            if (m_observingStateSpecificAppearances)
+            if (observingStateSpecificAppearances)
             {
                 if (isHotTracking)
                 {
@@ -300,8 +300,8 @@ namespace Infragistics.Win.UltraWinListView
         {
             // At most one of these is non-null; a null item, as in the general phases, leaves both
             // null.
-            UltraListViewItem l_item = item is UltraListViewItem ? item as UltraListViewItem : null;
-            UltraListViewSubItem l_subItem = item is UltraListViewSubItem ? item as UltraListViewSubItem : null;
+            UltraListViewItem l_item = item as UltraListViewItem;
+            UltraListViewSubItem l_subItem = item as UltraListViewSubItem;
 
             UltraListViewItemSettings itemSettings = this.listView.ItemSettings;
             UltraListViewStyle viewStyle = this.listView.View;
@@ -776,7 +776,7 @@ namespace Infragistics.Win.UltraWinListView
 					AppearancePropFlags applicableProperties = 0;
 					
 					applicableProperties |= AppearancePropFlags.ForeColor;
-					applicableProperties |= (AppearancePropFlags)0x80000L;
+					applicableProperties |= AppearancePropFlags.FontBold;
 					applicableProperties |= AppearancePropFlags.ForegroundAlpha;
 					applicableProperties |= (AppearancePropFlags)0x3E00008L;
 					applicableProperties |= AppearancePropFlags.TextTrimming;
@@ -1070,7 +1070,7 @@ namespace Infragistics.Win.UltraWinListView
             UltraListView listView = this.ListView;
             UltraListViewGroup group = this.Group;
             System.Drawing.Rectangle rectInsideBorders = this.RectInsideBorders;
-            System.Drawing.Rectangle rectInsideBordersControl = ((UIElement)this.ControlElement).RectInsideBorders;
+            System.Drawing.Rectangle rectInsideBordersControl = this.ControlElement.RectInsideBorders;
 
             ItemSettingsResolved listSettings = listView.ItemSettingsResolved;
             bool isDetailView = listView.View == UltraListViewStyle.Details;
