@@ -231,9 +231,6 @@ namespace NetPPLScriptHost
                         new System.Xml.Serialization.XmlSerializer(typeof(ScriptSettings));
                     serializer.Serialize(sw, this);
                 }
-                // Passed on, as Load does: the file is already truncated, so a failed save must
-                // not look like a saved one.
-                catch (Exception) { throw; }
                 finally
                 {
                     sw.Close();
