@@ -111,7 +111,7 @@ namespace SmartBuddy
             // Create the Security Elements
 
             userToken = new UsernameToken(GuestUserName, GuestPassword, PasswordOption.SendPlainText);      // Create Username token
-            messageSignature = new MessageSignature((SecurityToken)userToken);             // Sign with the username token
+            messageSignature = new MessageSignature(userToken);             // Sign with the username token
             
             
             // Setup the Soap request
@@ -208,7 +208,7 @@ namespace SmartBuddy
                     gz.Write(data, 0, data.Length);
                     gz.Close();
 				}
-				new BinaryWriter(ms).Write(Convert.ToInt32(data.Length));
+				new BinaryWriter(ms).Write(data.Length);
 				compressedData = ms.ToArray();
 			}
 			
@@ -442,11 +442,11 @@ namespace SmartBuddy
 					if (alertsSettings.Length == 2)
 					{
 						List<AlertSettings> list = new List<AlertSettings>(alertsSettings);
-						AlertSettings jatas = new AlertSettings();
-						jatas.AlertSoundFilePath = "jointable.wav";
-						jatas.PlayAlertSound = false;
-						jatas.ShowMessage = false;
-						list.Add(jatas);
+						AlertSettings joinTableAlertSettings = new AlertSettings();
+						joinTableAlertSettings.AlertSoundFilePath = "jointable.wav";
+						joinTableAlertSettings.PlayAlertSound = false;
+						joinTableAlertSettings.ShowMessage = false;
+						list.Add(joinTableAlertSettings);
 						alertsSettings = list.ToArray();
 					}
 				}
@@ -604,7 +604,7 @@ namespace SmartBuddy
                 messageSignature = null;
             }
 			userToken = new UsernameToken(GuestUserName, GuestPassword, PasswordOption.SendPlainText);      // Create Username token
-            messageSignature = new MessageSignature((SecurityToken)userToken);             // Sign with the username token
+            messageSignature = new MessageSignature(userToken);             // Sign with the username token
 
             soapContext.Security.Tokens.Add(userToken);
             soapContext.Security.Elements.Add(messageSignature);              

@@ -345,14 +345,14 @@ namespace SmartBuddy
                 progressBar.Value = 0;
                 progressBar.Minimum = 0;
                 progressBar.Visible = true;
-                int p = 0;
+                int playerCount = 0;
                 // The maximum is the total number of players across all groups. Groups of 3 and 5
                 // give 8, one step per line written.
                 foreach (PlayersGroup playersGroup in smartBuddySettings.PlayersGroups)
                     {
-                    p += playersGroup.Players.Length;
+                    playerCount += playersGroup.Players.Length;
                     }
-                progressBar.Maximum = p;
+                progressBar.Maximum = playerCount;
 
                 foreach (PlayersGroup playersGroup in smartBuddySettings.PlayersGroups)
                     {

@@ -107,22 +107,22 @@ namespace SmartBuddy {
 		/// ""].
 		/// </summary>
 		private string[] GetTextLines(string text) {
-			List<string> l= new List<string>();
+			List<string> lines= new List<string>();
 			int index= 0;
 			do {
 				int end= text.IndexOf('\n', index);
 				if (end != -1) {
-					l.Add(text.Substring(index, end-index));
+					lines.Add(text.Substring(index, end-index));
 					index= end + 1;
 				} else {
-					l.Add(text.Substring(index));
+					lines.Add(text.Substring(index));
 					index= -1;
 				}
 			} while (index != -1);
-			if (l.Count > 0 && l[l.Count -1].Length == 0) {
-				l.RemoveAt(l.Count -1);
+			if (lines.Count > 0 && lines[lines.Count -1].Length == 0) {
+				lines.RemoveAt(lines.Count -1);
 			}
-			return l.ToArray();
+			return lines.ToArray();
 		}
 
 		private void importButton_Click(object sender, EventArgs e) {

@@ -985,7 +985,7 @@ namespace SmartBuddy
                         // 4-byte little-endian int. Replies are decoded with the same layout in
                         // GetPlayersActivityZipCompleted. For example, 1,000 bytes of XML that
                         // compress to 300 give a 304-byte body.
-                        new BinaryWriter(inStream).Write(Convert.ToInt32(xmlData.Length));
+                        new BinaryWriter(inStream).Write(xmlData.Length);
                         xmlZipData = inStream.ToArray();
                     }
                     if (sendClient != null)
@@ -994,7 +994,7 @@ namespace SmartBuddy
                         {
                             // The socket frame is a 4-byte little-endian length of the body, then
                             // the body itself, so the 304-byte body above goes out as 308 bytes.
-                            new BinaryWriter(ms).Write(Convert.ToInt32(xmlZipData.Length));
+                            new BinaryWriter(ms).Write(xmlZipData.Length);
                             ms.Write(xmlZipData, 0, xmlZipData.Length);
                             byte[] data = ms.ToArray();
                             try
@@ -1211,7 +1211,7 @@ namespace SmartBuddy
                         // then 200,000.
                         if (responseBytesRead == responseData.Length)
                             Array.Resize(ref responseData,
-                                (int)Math.Min((long)responseDataLength, (long)responseData.Length * 2));
+                                (int)Math.Min(responseDataLength, (long)responseData.Length * 2));
                         stream.BeginRead(responseData, responseBytesRead, responseData.Length - responseBytesRead,
                             new AsyncCallback(BeginReadAsyncCallback), stream);
                     }
@@ -1432,7 +1432,7 @@ namespace SmartBuddy
                         if (playerNode.Nodes.Count == 0 && player.Active && playerVisible != false)
                         {
                             // online
-                            if (Config.Instance.AlertsSettings[0].ShowMessage)
+                            if (Config.Instance.AlertsSettings[Config.OnlineAlertIndex].ShowMessage)
                             {
                                 // With a message, the sound path travels with the form. Without
                                 // one, the sound is played directly below, and only if alert
@@ -1440,7 +1440,7 @@ namespace SmartBuddy
                                 AlertForm alertForm = new AlertForm(smartBuddyConfig);
                                 alertForm.Online = true;
                                 alertForm.Player = player;
-                                if (Config.Instance.AlertsSettings[0].PlayAlertSound)
+                                if (Config.Instance.AlertsSettings[Config.OnlineAlertIndex].PlayAlertSound)
                                 {
                                     // A sound set for the player's icon overrides the general
                                     // online sound; if it is empty, the general one is used.
@@ -1451,14 +1451,14 @@ namespace SmartBuddy
                                             Config.Instance.GetOnlineAlertSettings(
                                                 playerIcon.Name).AlertSoundFilePath;
                                     if (string.IsNullOrEmpty(alertForm.SoundFilePath))
-                                        alertForm.SoundFilePath = Config.Instance.AlertsSettings[0].AlertSoundFilePath;
+                                        alertForm.SoundFilePath = Config.Instance.AlertsSettings[Config.OnlineAlertIndex].AlertSoundFilePath;
                                 }
                                 alertForm.Show(this);
                             }
                             else if (Config.Instance.EnableAlertSounds &&
-                                Config.Instance.AlertsSettings[0].PlayAlertSound &&
-                                !string.IsNullOrEmpty(Config.Instance.AlertsSettings[0].AlertSoundFilePath))
-                                Winmm.PlaySound(Config.Instance.AlertsSettings[0].AlertSoundFilePath);
+                                Config.Instance.AlertsSettings[Config.OnlineAlertIndex].PlayAlertSound &&
+                                !string.IsNullOrEmpty(Config.Instance.AlertsSettings[Config.OnlineAlertIndex].AlertSoundFilePath))
+                                Winmm.PlaySound(Config.Instance.AlertsSettings[Config.OnlineAlertIndex].AlertSoundFilePath);
                             // Marks the player as recently online, which shows as blue for about
                             // 180 s.
                             player.OnlineTime = DateTime.Now;
@@ -1466,21 +1466,21 @@ namespace SmartBuddy
                         else if (playerNode.Nodes.Count != 0 && !player.Active && playerNode.Visible)
                         {
                             // offline
-                            if (Config.Instance.AlertsSettings[1].ShowMessage)
+                            if (Config.Instance.AlertsSettings[Config.OfflineAlertIndex].ShowMessage)
                             {
                                 // The offline alert fires only for a row that was visible before
                                 // this update, because the new visibility is applied further down.
                                 AlertForm alertForm = new AlertForm(smartBuddyConfig);
                                 alertForm.Online = false;
                                 alertForm.Player = player;
-                                if (Config.Instance.AlertsSettings[1].PlayAlertSound)
-                                    alertForm.SoundFilePath = Config.Instance.AlertsSettings[1].AlertSoundFilePath;
+                                if (Config.Instance.AlertsSettings[Config.OfflineAlertIndex].PlayAlertSound)
+                                    alertForm.SoundFilePath = Config.Instance.AlertsSettings[Config.OfflineAlertIndex].AlertSoundFilePath;
                                 alertForm.Show(this);
                             }
                             else if (Config.Instance.EnableAlertSounds &&
-                                Config.Instance.AlertsSettings[1].PlayAlertSound &&
-                                !string.IsNullOrEmpty(Config.Instance.AlertsSettings[1].AlertSoundFilePath))
-                                Winmm.PlaySound(Config.Instance.AlertsSettings[1].AlertSoundFilePath);
+                                Config.Instance.AlertsSettings[Config.OfflineAlertIndex].PlayAlertSound &&
+                                !string.IsNullOrEmpty(Config.Instance.AlertsSettings[Config.OfflineAlertIndex].AlertSoundFilePath))
+                                Winmm.PlaySound(Config.Instance.AlertsSettings[Config.OfflineAlertIndex].AlertSoundFilePath);
                         }
                     }
                     // An OnlineTime older than 180 s is cleared. Ticks are 100 ns, so dividing by
@@ -1489,8 +1489,7 @@ namespace SmartBuddy
                     // blue can last until the next one.
                     if (player.OnlineTime != DateTime.MinValue)
                     {
-                        DateTime currentDateTime = DateTime.Now;
-                        if ((currentDateTime.Ticks - player.OnlineTime.Ticks) / 10000000 > 180)
+                        if ((DateTime.Now.Ticks - player.OnlineTime.Ticks) / TimeSpan.TicksPerSecond > 180)
                             player.OnlineTime = DateTime.MinValue;
                     }
                     playerNode.Override.NodeAppearance.ForeColor =
@@ -1535,28 +1534,27 @@ namespace SmartBuddy
                                 // new table for online player
                                 if (playerOnline)
                                 {
-                                    if (Config.Instance.AlertsSettings[2].ShowMessage)
+                                    if (Config.Instance.AlertsSettings[Config.JoinedAlertIndex].ShowMessage)
                                     {
                                         AlertForm alertForm = new AlertForm(smartBuddyConfig);
                                         alertForm.Table = table;
                                         alertForm.Player = player;
-                                        if (Config.Instance.AlertsSettings[2].PlayAlertSound)
-                                            alertForm.SoundFilePath = Config.Instance.AlertsSettings[2].AlertSoundFilePath;
+                                        if (Config.Instance.AlertsSettings[Config.JoinedAlertIndex].PlayAlertSound)
+                                            alertForm.SoundFilePath = Config.Instance.AlertsSettings[Config.JoinedAlertIndex].AlertSoundFilePath;
                                         alertForm.Show(this);
                                     }
                                     else if (Config.Instance.EnableAlertSounds &&
-                                         Config.Instance.AlertsSettings[2].PlayAlertSound &&
-                                         !string.IsNullOrEmpty(Config.Instance.AlertsSettings[2].AlertSoundFilePath))
-                                        Winmm.PlaySound(Config.Instance.AlertsSettings[2].AlertSoundFilePath);
+                                         Config.Instance.AlertsSettings[Config.JoinedAlertIndex].PlayAlertSound &&
+                                         !string.IsNullOrEmpty(Config.Instance.AlertsSettings[Config.JoinedAlertIndex].AlertSoundFilePath))
+                                        Winmm.PlaySound(Config.Instance.AlertsSettings[Config.JoinedAlertIndex].AlertSoundFilePath);
                                 }
                             }
                             else
                             {
-                                DateTime currentDateTime = DateTime.Now;
                                 // A known table keeps its first-seen time until that is older than
                                 // 180 s, and after that it stays unhighlighted.
                                 if (initialTable.OnlineTime != DateTime.MinValue &&
-                                    (currentDateTime.Ticks - initialTable.OnlineTime.Ticks) / 10000000 > 180)
+                                    (DateTime.Now.Ticks - initialTable.OnlineTime.Ticks) / TimeSpan.TicksPerSecond > 180)
                                     table.OnlineTime = DateTime.MinValue;
                                 else
                                     table.OnlineTime = initialTable.OnlineTime;
@@ -2095,7 +2093,7 @@ namespace SmartBuddy
                         // With a trailer of 5,000 the loop reads 4,096, then 904.
                         while (xmlStream.Length < uncompressedLength &&
                             (read = outStream.Read(buffer, 0,
-                                (int)Math.Min((long)buffer.Length, uncompressedLength - xmlStream.Length))) > 0)
+                                (int)Math.Min(buffer.Length, uncompressedLength - xmlStream.Length))) > 0)
                             xmlStream.Write(buffer, 0, read);
                         xmlData = xmlStream.ToArray();
                     }
@@ -2467,10 +2465,10 @@ namespace SmartBuddy
         {
             if (WindowState == FormWindowState.Minimized)
             {
-                bool locked;
-                // locked receives createdNew, so false means the mutex already existed.
-                using (new Mutex(false, "Local\\SmartBuddyRestoreLocalMutex", out locked))
-                    if (!locked)
+                bool createdNew;
+                // createdNew is false when the mutex already existed.
+                using (new Mutex(false, "Local\\SmartBuddyRestoreLocalMutex", out createdNew))
+                    if (!createdNew)
                     {
                         WindowState = FormWindowState.Normal;
                         ShowInTaskbar = true;

@@ -109,7 +109,7 @@ namespace SmartBuddy
             // The script host is looked for one directory above the folder holding the executable.
             string openTableScriptExe = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(Application.ExecutablePath)), "PPLScriptHost.exe");
 
-            ScriptSettings ott = new ScriptSettings();
+            ScriptSettings scriptSettings = new ScriptSettings();
 
             Section sec = new Section();
 
@@ -124,7 +124,7 @@ namespace SmartBuddy
                 new Param("CommandLineArgument", pokerClient.StartParameters)
                 };
 
-            ott.Sections = new Section[]
+            scriptSettings.Sections = new Section[]
                 {
                 sec
                 };
@@ -136,7 +136,7 @@ namespace SmartBuddy
             using (FileStream fs = new FileStream(settingsFile, FileMode.Create))
                 {
                 XmlSerializer xs = new XmlSerializer(typeof(ScriptSettings));
-                xs.Serialize(fs, ott);
+                xs.Serialize(fs, scriptSettings);
                 }
 
             ProcessStartInfo startInfo = new ProcessStartInfo();
